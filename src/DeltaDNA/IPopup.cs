@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+
+namespace DeltaDNA
+{
+    /// <summary>
+    /// Events come in pairs around Prepare and Close, with BeforeShow before Show; Dismiss and
+    /// Action carry PopupEventArgs.
+    /// </summary>
+    public interface IPopup
+    {
+        event EventHandler BeforePrepare;
+        event EventHandler AfterPrepare;
+
+        event EventHandler BeforeShow;
+
+        event EventHandler BeforeClose;
+        event EventHandler AfterClose;
+
+        event EventHandler<PopupEventArgs> Dismiss;
+        event EventHandler<PopupEventArgs> Action;
+
+        void Prepare(Dictionary<string, object> configuration);
+
+        void Show();
+
+        void Close();
+
+        void OnDismiss(PopupEventArgs eventArgs);
+        void OnAction(PopupEventArgs eventArgs);
+    }
+
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Spins at 130 degrees per second.
+/// </summary>
+public class rush : MonoBehaviour 
+{
+	private Transform obj;
+	
+	private float speed = 130f;
+	
+	private void Start()
+	{
+		obj = gameObject.GetComponent<Transform>();
+	}
+
+	private void Update()
+	{
+		obj.Rotate (0, speed*Time.deltaTime, 0);
+	}
+	
+	private void OnTriggerEnter(Collider other)
+	{
+		// On pickup it plays the coin sound, moves to the world origin rather than being
+		// destroyed, and starts the rush.
+		if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("PlayerRush"))
+		{
+			AudioManager.current.PlayCoin();
+			obj.position = Vector3.zero;
+			PlayerController.current.ActivateRush();
+		}
+	}
+}
