@@ -425,7 +425,7 @@ public class GuiManager : MonoBehaviour {
 				PlayerController.current.Reset(false);
 				CameraMain.current.CameraStart();
 				SpawnScript.current.Reset();
-				if(GameManager.current.tutorial != GameManager.TUTORIAL_STAGES.NONE)
+				if(GameManager.current.tutorial != 0)
 					InputControl.current.Reset();
 			}
 			else{
@@ -638,7 +638,7 @@ public class GuiManager : MonoBehaviour {
 		
 		// Returns to whichever menu opened the settings window. Any other last menu leaves both
 		// main and game-over menus hidden.
-		if(GameManager.current.GetLastGameMenu() == GameManager.GameMenu.MainPage){
+		if(GameManager.current.GetLastGameMenu() == GameManager.GameMenu.Main){
 			goMenu.main.SetActive(false);
 			mainMenu.main.SetActive(true);
 		}

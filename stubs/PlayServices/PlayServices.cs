@@ -1,0 +1,12 @@
+// Stands in for the Google Play services bindings that src/Com/Google/... names: declarations only, nothing calls them.
+namespace Com.Google.Android.Gms.Common.Api
+{
+	public class Status { }
+	public class PendingResult<R> { }
+	public class GoogleApiClient { }
+}
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+	public class Stats_LoadPlayerStatsResultObject { }
+}
