@@ -124,13 +124,13 @@ namespace Host
 		{
 			path = path.Length == 0 ? g.name : path + "/" + g.name;
 			var text = g.GetComponent<Text>();
-			string line = (text != null ? g.name + ": " + text.text.Replace("\n", " / ") : g.name)
+			string desc = (text != null ? ": " + text.text.Replace("\n", " / ") : "")
 				+ (g.tag != "Untagged" ? " [" + g.tag + "]" : "")
 				+ (g.tag != "Untagged" || g.GetComponent<Collider>() != null ? " " + g.transform.position : "");
 			if (filter == null)
-				output.AppendLine(new string(' ', depth * 2) + line);
-			else if (path.Contains(filter, StringComparison.OrdinalIgnoreCase) || line.Contains(filter, StringComparison.OrdinalIgnoreCase))
-				output.AppendLine(path + (text != null ? ": " + text.text.Replace("\n", " / ") : ""));
+				output.AppendLine(new string(' ', depth * 2) + g.name + desc);
+			else if ((path + desc).Contains(filter, StringComparison.OrdinalIgnoreCase))
+				output.AppendLine(path + desc);
 			foreach (Transform c in g.transform)
 				if (c.gameObject.activeSelf)
 					Show(c.gameObject, depth + 1, path, filter);
@@ -154,7 +154,9 @@ namespace Host
 			var values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
 			try
 			{
-				method.Invoke(obj, BindingFlags.DoNotWrapExceptions, null, values, null);
+				object result = method.Invoke(obj, BindingFlags.DoNotWrapExceptions, null, values, null);
+				if (method.ReturnType != typeof(void))
+					output.AppendLine("= " + (result is System.Collections.IEnumerable e && !(result is string) ? string.Join(", ", e.Cast<object>()) : result));
 			}
 			catch (Exception e)
 			{

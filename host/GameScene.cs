@@ -29,7 +29,7 @@ namespace Host
 			var bonus = Add<BonusShop>("BonusShop");
 			bonus.bonus = new[] { "Coins200", "Coins1000", "Coins5000", "DoubleCoins", "NoAds" }.Select(n => Res<BonusObject>("Bonus/Data/" + n)).ToArray();
 			Add<Storage>("Storage");
-			Add<IAPManager>("IAPManager");
+			var iap = Add<IAPManager>("IAPManager");
 			Add<HeyzapManager>("HeyzapManager");
 			Add<DeltaDNAManager>("DeltaDNAManager");
 			Add<AppsFlyerManager>("AppsFlyerManager");
@@ -37,10 +37,11 @@ namespace Host
 			Add<GameCenter>("GameCenter");
 			Add<AchievementManager>("AchievementManager");
 			Add<DayInGame>("DayInGame");
-			Add<LocalPush>("LocalPush");
+			var push = Add<LocalPush>("LocalPush");
 
 			// GameManager starts after Storage, BonusShop and the store, and before the spawner and the GUI.
-			Add<GameManager>("GameManager").deleteSave = DeleteSave;
+			var gm = Add<GameManager>("GameManager");
+			gm.deleteSave = DeleteSave;
 			var shooting = Add<PlayerShooting>("PlayerShooting"); // wakes before AudioManager sets its volume
 			shooting.weapons = new[] { "0Pistol", "1Shotgun", "2Rifle", "3Minigun" }.Select(n => Res<WeaponObject>("Weapons/" + n)).ToArray();
 			shooting.gunAudio = shooting.gameObject.AddComponent<AudioSource>();
@@ -50,7 +51,7 @@ namespace Host
 			Add<SpawnList>("SpawnList").directoryFilesName = Enumerable.Range(0, 6).Select(i => "Lv" + i.ToString("0000")).ToList();
 			Add<SpawnScript>("SpawnScript");
 			var player = Obj("Player"); // three lanes 2 apart around x 0; walkers start at its StartTrigger
-			player.AddComponent<BoxCollider>();
+			Box(player, Vector3.one);
 			Box(Obj("StartTrigger", player, "StartTrigger"), new Vector3(12, 2, 1)).transform.localPosition = new Vector3(0, 0, 15);
 			player.AddComponent<PlayerController>();
 			Add<SlowMotion>("SlowMotion");
@@ -66,7 +67,7 @@ namespace Host
 			Add<UserManager>("UserManager").activateLadder = true;
 			var rate = Add<StartRate>("StartRate");
 			var share = Add<ShareManager>("ShareManager");
-			Add<WindowsManager>("WindowsManager");
+			var windows = Add<WindowsManager>("WindowsManager");
 			Add<AndroidBackButton>("AndroidBackButton");
 			var gui = Add<GuiManager>("GuiManager");
 			var shop = Add<Shop>("Shop");
@@ -81,6 +82,7 @@ namespace Host
 			cam.orthographicSize = 11.8f;
 			cam.transform.position = new Vector3(4, 20, -15);
 			cameraMain.red = Obj("RedOverlay", cam.gameObject, null, false);
+			cameraMain.follower = cam.transform;
 			cameraMain.target = destroyer.target = input.player = player.transform;
 			destroyer.follower = destroyer.transform;
 			input._cam = share.cam = cam;
@@ -109,9 +111,9 @@ namespace Host
 			// The GUI. The intro enables the canvas on the first touch; windows open on the common canvas.
 			var common = Add<Canvas>("CommonCanvas", null, "MainCanvas").gameObject;
 			gui.common_canvas = common;
-			rate.content = common.transform;
+			rate.content = iap.content = push.content = windows.content = common.transform;
 			var canvas = Add<Canvas>("Canvas", null, null, false).gameObject;
-			intro.game = gui.game = canvas;
+			intro.game = gui.game = gm.mainCanvas = canvas;
 			intro._text = Label("Text", intro.gameObject);
 			Add<AdsManager>("Ads", canvas); // enabled after the analytics' engagement answer, so its banner flag counts
 			var mainGui = gui.mainGUI = Obj("MainGUI", canvas);
@@ -292,6 +294,7 @@ namespace Host
 		{
 			var box = go.AddComponent<BoxCollider>();
 			box.size = size;
+			box.isTrigger = true;
 			return box;
 		}
 

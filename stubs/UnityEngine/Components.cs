@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public string state { get; private set; } = "";
-		public float speed { get; set; } = 1f;
 		public bool isInitialized => isActiveAndEnabled;
 		public void Play(string stateName) => Play(stateName, -1, 0f);
 		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
@@ -22,10 +21,7 @@ namespace UnityEngine
 		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 		public void SetInteger(string name, int value) => parameters[name] = value;
 		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-		public void SetFloat(string name, float value) => parameters[name] = value;
-		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters.Remove(name);
 	}
 
 	public class AudioSource : Behaviour, IActivation
@@ -34,17 +30,14 @@ namespace UnityEngine
 		bool playing;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool mute { get; set; }
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying => playing && clip != null && (loop || Time.time - startedAt < clip.length);
-		public AudioClip lastOneShot { get; private set; }
 		public void Play() { playing = true; startedAt = Time.time; }
 		public void Stop() => playing = false;
-		public void Pause() => playing = false;
-		public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
-		public void PlayOneShot(AudioClip clip, float volumeScale) => lastOneShot = clip;
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		void IActivation.Activated(bool on) { if (on && playOnAwake && enabled && clip != null) Play(); else if (!on) Stop(); }
 	}
 
@@ -53,15 +46,9 @@ namespace UnityEngine
 		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
-		public Color backgroundColor { get; set; }
 	}
 
-	public class Light : Behaviour
-	{
-		public float intensity { get; set; } = 1f;
-		public Color color { get; set; } = Color.white;
-	}
+	public class Light : Behaviour { }
 
 	public class ParticleSystem : Component, IActivation
 	{
@@ -78,49 +65,30 @@ namespace UnityEngine
 		bool loop = true;
 		public MainModule main => new MainModule { system = this };
 		public bool isPlaying => playing && (loop || Time.time - startedAt < duration);
-		public bool isStopped => !isPlaying;
 		public bool IsAlive() => isPlaying;
-		public bool IsAlive(bool withChildren) => isPlaying;
 		public void Play() { playing = true; startedAt = Time.time; }
 		public void Stop() => playing = false;
-		public void Pause() => playing = false;
 		void IActivation.Activated(bool on) { if (on && playOnAwake) Play(); else if (!on) Stop(); }
 	}
 
 	public class Renderer : Component
 	{
-		Material _material;
 		public bool enabled { get; set; } = true;
 		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		public Material sharedMaterial { get; set; }
-		public Material material
-		{
-			get => _material ??= sharedMaterial == null ? new Material { name = "Default (Instance)" } : new Material { name = sharedMaterial.name + " (Instance)", color = sharedMaterial.color };
-			set => _material = value;
-		}
 	}
 
 	public class MeshRenderer : Renderer { }
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class GUIText : Behaviour
 	{
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-	public class Canvas : Behaviour
-	{
-		public RenderMode renderMode { get; set; }
-		public int sortingOrder { get; set; }
-	}
+	public class Canvas : Behaviour { }
 }

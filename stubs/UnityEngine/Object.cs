@@ -27,11 +27,12 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) World.QueueDestroy(obj, Time.time + t); }
-		public static void DestroyImmediate(Object obj) { if (Alive(obj)) World.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.SetScene(SceneManagement.SceneManager.DontDestroyScene);
+			if (go == null) return;
+			if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
+			go.SetScene(SceneManagement.SceneManager.DontDestroyScene);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
@@ -123,14 +124,13 @@ namespace UnityEngine
 	{
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+			new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
 	}
 
 	public class Font : Object { }
 	public class AudioClip : Object { public float length { get; set; } = 1f; }
-	public class Material : Object { public Color color { get; set; } = Color.white; }
+	public class Material : Object { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -196,7 +196,7 @@ namespace UnityEngine
 			if (g.transform is RectTransform rt)
 			{
 				var crt = (RectTransform)copy.AddComponent(typeof(RectTransform));
-				crt.sizeDelta = rt.sizeDelta; crt.pivot = rt.pivot; crt.anchorMin = rt.anchorMin; crt.anchorMax = rt.anchorMax;
+				crt.sizeDelta = rt.sizeDelta; crt.pivot = rt.pivot;
 			}
 			var ct = copy.transform;
 			ct.localPosition = g.transform.localPosition; ct.localRotation = g.transform.localRotation; ct.localScale = g.transform.localScale;

@@ -68,14 +68,10 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
-		public bool useGravity { get; set; } = true;
-		public bool isKinematic { get; set; }
-		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (isKinematic) return;
 			float dt = Time.fixedDeltaTime;
 			velocity += mode == ForceMode.Impulse ? force / mass : mode == ForceMode.VelocityChange ? force
 				: mode == ForceMode.Acceleration ? force * dt : force * dt / mass;
@@ -91,19 +87,19 @@ namespace UnityEngine
 			var all = World.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
 			float dt = Time.deltaTime;
 			foreach (var rb in all.OfType<Rigidbody>())
-				if (!rb.isKinematic && Object.Alive(rb))
+				if (Object.Alive(rb))
 				{
 					rb.transform.position += rb.velocity * dt;
 					if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (Mathf.Rad2Deg * dt)) * rb.transform.rotation;
 				}
-			var cols = all.OfType<Collider>().Where(c => c.enabled).ToList();
-			var boxes = cols.Select(c => c.bounds).ToList();
+			// Sweep along z: boxes sorted by their near end, each checked against those that start before it ends.
+			var cols = all.OfType<Collider>().Where(c => c.enabled).Select(c => (c, b: c.bounds)).OrderBy(p => p.b.min.z).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
-				for (int k = i + 1; k < cols.Count; k++)
+				for (int k = i + 1; k < cols.Count && cols[k].b.min.z <= cols[i].b.max.z; k++)
 				{
-					Collider a = cols[i], b = cols[k];
-					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !boxes[i].Intersects(boxes[k])) continue;
+					Collider a = cols[i].c, b = cols[k].c;
+					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !cols[i].b.Intersects(cols[k].b)) continue;
 					var rb = a.attachedRigidbody;
 					if (rb != null && rb == b.attachedRigidbody) continue;
 					now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));

@@ -2,7 +2,6 @@
 // Screen, Application, QualitySettings and Debug (lines to StandIn.Log).
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -32,8 +31,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -52,12 +49,11 @@ namespace UnityEngine
 		public static bool GetButtonDown(string buttonName) => false;
 		public static bool GetButtonUp(string buttonName) => false;
 		public static float GetAxisRaw(string axisName) => axisName == "Horizontal" ? Axis(KeyCode.RightArrow, KeyCode.LeftArrow) : axisName == "Vertical" ? Axis(KeyCode.UpArrow, KeyCode.DownArrow) : 0;
-		public static float GetAxis(string axisName) => GetAxisRaw(axisName);
 		static float Axis(KeyCode plus, KeyCode minus) => (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0);
 		internal static void SetTouch(TouchPhase phase, Vector2 position, Vector2 delta)
 		{
 			touches.Clear();
-			touches.Add(new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta, deltaTime = StandIn.FrameStep, tapCount = 1 });
+			touches.Add(new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta });
 		}
 		internal static void Clear() { touches.Clear(); keysDown.Clear(); }
 	}
@@ -97,8 +93,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string version { get; set; } = "1.0";
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) => StandIn.Log("OpenURL: " + url);
 		public static void Quit() => StandIn.Log("Application.Quit");
@@ -112,16 +106,12 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => StandIn.Log(message?.ToString() ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => StandIn.Log("Warning: " + (message?.ToString() ?? "Null"));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => StandIn.Log("Error: " + (message?.ToString() ?? "Null"));
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception)
 		{
 			string at = exception.StackTrace?.Split('\n')[0].Trim();
 			StandIn.Log(exception.GetType().Name + ": " + exception.Message + (at != null ? " " + at : ""));
 		}
-		public static void LogException(Exception exception, Object context) => LogException(exception);
 	}
 }

@@ -14,13 +14,7 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
-		internal void Finish()
-		{
-			progress = 1; isDone = true;
-			try { completed?.Invoke(this); } catch (Exception e) { World.Report(e); }
-		}
+		internal void Finish() { progress = 1; isDone = true; }
 	}
 
 	// Fills what a scene or prefab leaves unset, as the engine's loader does (see the stand-in contract).
@@ -66,7 +60,7 @@ namespace UnityEngine
 			if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
 			if (IsDataClass(t)) return Activator.CreateInstance(t);
-			if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract) return null;
+			if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || typeof(ScriptableObject).IsAssignableFrom(t)) return null;
 			if (t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
@@ -94,9 +88,7 @@ namespace UnityEngine.SceneManagement
 		internal Scene(int handle) { this.handle = handle; }
 		internal int Handle => handle;
 		public string name => SceneManager.Data(handle)?.name;
-		public bool isLoaded => SceneManager.IsLoaded(handle);
 		public bool IsValid() => SceneManager.Data(handle) != null;
-		public GameObject[] GetRootGameObjects() { int h = handle; return World.AllObjects().Where(g => g.transform.parent == null && g.sceneHandle == h).ToArray(); }
 		public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
 		public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
 		public override bool Equals(object o) => o is Scene s && s.handle == handle;

@@ -98,18 +98,28 @@ namespace UnityEngine
 		internal static int holdDepth, frame;
 		internal static int TargetScene => SceneManager.buildTarget ?? SceneManager.activeHandle;
 
-		internal class Invocation { public MonoBehaviour owner; public string name; public float due, rate; }
+		internal class Invocation { public MonoBehaviour owner; public string name; public float due, rate; public int frame; }
 
 		internal static bool InWorld(GameObject g) => Object.Alive(g) && SceneManager.IsLoaded(g.transform.root.gameObject.sceneHandle);
 
-		internal static IEnumerable<GameObject> AllObjects() =>
-			objects.Where(g => g.transform.parent == null && InWorld(g)).ToList().SelectMany(Subtree);
-
-		internal static IEnumerable<GameObject> Subtree(GameObject g)
+		internal static List<GameObject> AllObjects()
 		{
-			yield return g;
-			foreach (var c in g.transform.children.ToList())
-				foreach (var d in Subtree(c.gameObject)) yield return d;
+			var all = new List<GameObject>();
+			foreach (var g in objects) if (g.transform.parent == null && InWorld(g)) AddTree(g, all);
+			return all;
+		}
+
+		internal static List<GameObject> Subtree(GameObject g)
+		{
+			var all = new List<GameObject>();
+			AddTree(g, all);
+			return all;
+		}
+
+		static void AddTree(GameObject g, List<GameObject> all)
+		{
+			all.Add(g);
+			foreach (var c in g.transform.children) AddTree(c.gameObject, all);
 		}
 
 		internal static List<MonoBehaviour> Behaviours() =>
@@ -246,7 +256,6 @@ namespace UnityEngine
 			c.yieldFrame = frame;
 			c.waitingFor = y;
 			if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
-			else if (y is WaitForSecondsRealtime r) c.until = Time.realtimeSinceStartup + r.waitTime;
 			else if (y is IEnumerator e) y = c.waitingFor = StartCoroutine(c.owner, e, null);
 			if (y is Coroutine k) { if (k.done) c.waitingFor = null; else k.parent = c; }
 		}
@@ -256,7 +265,6 @@ namespace UnityEngine
 			switch (c.waitingFor)
 			{
 				case WaitForSeconds _: return Time.time >= c.until;
-				case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= c.until;
 				case WaitForEndOfFrame _: return false;
 				case Coroutine k: return k.done;
 				case AsyncOperation op: return op.isDone;
@@ -273,7 +281,7 @@ namespace UnityEngine
 		internal static void Schedule(MonoBehaviour mb, string name, float time, float rate)
 		{
 			if (FindMethod(mb.GetType(), name, false) == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called."); return; }
-			invokes.Add(new Invocation { owner = mb, name = name, due = Time.time + time, rate = rate });
+			invokes.Add(new Invocation { owner = mb, name = name, due = Time.time + time, rate = rate, frame = frame });
 		}
 
 		// ---- destroy
@@ -320,8 +328,9 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.Advance(StandIn.FrameStep);
-			foreach (var mb in Behaviours()) if (!mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) { mb.started = true; Send(mb, "Start", null, false); }
-			foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) Send(mb, "Update", null, false);
+			var live = Behaviours();
+			foreach (var mb in live) if (!mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) { mb.started = true; Send(mb, "Start", null, false); }
+			foreach (var mb in live) if (mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) Send(mb, "Update", null, false);
 			foreach (var c in coroutines.ToList())
 			{
 				if (c.done) continue;
@@ -330,11 +339,11 @@ namespace UnityEngine
 			}
 			foreach (var i in invokes.ToList())
 			{
-				if (!invokes.Contains(i) || Time.time < i.due) continue;
+				if (!invokes.Contains(i) || Time.time < i.due || i.frame == frame) continue;
 				if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
 				if (Object.Alive(i.owner)) Call(i.owner, FindMethod(i.owner.GetType(), i.name, false), null);
 			}
-			foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) Send(mb, "LateUpdate", null, false);
+			foreach (var mb in live) if (mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) Send(mb, "LateUpdate", null, false);
 			Physics.Step();
 			foreach (var c in coroutines.Where(c => c.waitingFor is WaitForEndOfFrame).ToList()) if (!c.done) Step(c);
 			foreach (var d in doomed.Where(d => d.at <= Time.time).ToList()) { doomed.Remove(d); if (Object.Alive(d.obj)) DestroyNow(d.obj); }

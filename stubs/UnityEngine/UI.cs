@@ -27,16 +27,6 @@ namespace UnityEngine.Events
 		internal override UnityEventBase Copy() { var e = (UnityEvent)MemberwiseClone(); e.calls = new List<UnityAction>(calls); return e; }
 	}
 
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> call) => calls.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-		public override void RemoveAllListeners() => calls.Clear();
-		public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
-		internal override UnityEventBase Copy() { var e = (UnityEvent<T0>)MemberwiseClone(); e.calls = new List<UnityAction<T0>>(calls); return e; }
-	}
 }
 
 namespace UnityEngine.EventSystems
@@ -47,7 +37,6 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 		public GameObject currentSelectedGameObject { get; private set; }
-		public GameObject firstSelectedGameObject { get; set; }
 		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
 		protected virtual void OnEnable() { current = this; }
 		protected virtual void OnDisable() { if (current == this) current = null; }
@@ -59,13 +48,10 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
-		public bool raycastTarget { get; set; } = true;
 		public RectTransform rectTransform => transform as RectTransform;
 	}
 
 	public class MaskableGraphic : Graphic { }
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class Text : MaskableGraphic
 	{
@@ -73,17 +59,12 @@ namespace UnityEngine.UI
 		public virtual string text { get => _text; set => _text = value ?? ""; }
 		public Font font { get; set; }
 		public int fontSize { get; set; } = 14;
-		public TextAnchor alignment { get; set; }
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite { get; set; }
-		public Sprite overrideSprite { get => sprite; set => sprite = value; }
-		public Type type { get; set; }
 		public float fillAmount { get; set; } = 1f;
-		public bool preserveAspect { get; set; }
 		public void SetNativeSize()
 		{
 			if (sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -94,11 +75,6 @@ namespace UnityEngine.UI
 	{
 		public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
 		public Mode mode { get; set; }
-		public Selectable selectOnUp { get; set; }
-		public Selectable selectOnDown { get; set; }
-		public Selectable selectOnLeft { get; set; }
-		public Selectable selectOnRight { get; set; }
-		public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic };
 	}
 
 	public struct SpriteState
@@ -112,11 +88,8 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable { get; set; } = true;
-		public Navigation navigation { get; set; } = Navigation.defaultNavigation;
+		public Navigation navigation { get; set; } = new Navigation { mode = Navigation.Mode.Automatic };
 		public SpriteState spriteState { get; set; }
-		public Graphic targetGraphic { get; set; }
-		public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
-		public bool IsInteractable() => interactable && isActiveAndEnabled;
 	}
 
 	public class Button : Selectable
