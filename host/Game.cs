@@ -33,11 +33,12 @@ namespace Host
 		{
 			StandIn.PrefsFolder = o.PrefsFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".runner-prefs");
 			StandIn.PersistentDataPath = StandIn.PrefsFolder;
+			if (!File.Exists(Path.Combine(StandIn.DataPath, "Assembly-CSharp.csproj"))) // not found from here or the build output
+				StandIn.DataPath = Path.GetFullPath(typeof(Game).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "SrcFolder").Value);
 			StandIn.ResourcesRoot = Path.Combine(StandIn.DataPath, "Resources");
 			Directory.CreateDirectory(StandIn.PrefsFolder);
 			StandIn.Reset();
-			foreach (var t in typeof(GameManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
-				t.TypeInitializer?.Invoke(null, null); // the game's statics as at a fresh launch
+			Relaunch();
 			Screen.width = 1080;
 			Screen.height = 1920;
 			Application.systemLanguage = Enum.Parse<SystemLanguage>(o.Language, true);
@@ -57,6 +58,27 @@ namespace Host
 			for (int i = 0; i < 100 && GameManager.current == null; i++)
 				StandIn.Frame();
 			StandIn.Frame();
+		}
+
+		static Dictionary<FieldInfo, object> launch;
+
+		// The game's statics as a launch finds them: noted at the first start, put back (copied) at the next ones.
+		static void Relaunch()
+		{
+			var clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (launch != null)
+			{
+				foreach (var (f, v) in launch)
+					f.SetValue(null, v == null || v is string || v.GetType().IsValueType ? v : clone.Invoke(v, null));
+				return;
+			}
+			launch = new Dictionary<FieldInfo, object>();
+			foreach (var t in typeof(GameManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+			{
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral && !f.IsInitOnly))
+					launch[f] = f.GetValue(null);
+			}
 		}
 
 		/// <summary>
@@ -93,7 +115,7 @@ namespace Host
 					default: throw new ArgumentException("unknown command: " + words[0]);
 				}
 			}
-			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is MissingMemberException)
+			catch (Exception e) // a mistyped command; the game's own exceptions are caught by the stand-in or in Call
 			{
 				output.AppendLine("error: " + e.Message);
 			}
@@ -124,7 +146,7 @@ namespace Host
 		{
 			path = path.Length == 0 ? g.name : path + "/" + g.name;
 			var text = g.GetComponent<Text>();
-			string desc = (text != null ? ": " + text.text.Replace("\n", " / ") : "")
+			string desc = (text != null && text.text.Length > 0 ? ": " + text.text.Replace("\n", " / ") : "")
 				+ (g.tag != "Untagged" ? " [" + g.tag + "]" : "")
 				+ (g.tag != "Untagged" || g.GetComponent<Collider>() != null ? " " + g.transform.position : "");
 			if (filter == null)
