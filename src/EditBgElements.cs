@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// One exported element: pool type and sprite from its Data, offset and euler rotation.
+/// One exported element: the Elements that SpawnList reads back (pool type, sprite, offset, rotation).
 /// </summary>
 [System.Serializable]
-public class EditBgElements {
-	public int type;
-	public int sprite;
-	public Vector3 offset;
-	public Vector3 rotation;
+public class EditBgElements : Elements {
 }

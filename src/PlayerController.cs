@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour {
 	public float laneChangeSpeed = 20f;
 
 	public bool isDead;
-	public bool gamover; //уровень пройден
+	public bool gamover = true; //уровень пройден (и до первого забега: меню не ставит паузу)
 
 	GameObject model;
 	Animator anim;
@@ -164,15 +164,8 @@ public class PlayerController : MonoBehaviour {
 		GameObject obj = other.gameObject;
 
 		if (obj.CompareTag ("Enemy") || obj.CompareTag ("EnemyLive")) {
-			// A rush runs through enemies and knocks down the live ones.
-			if (rush) {
-				EnemyHealth health = obj.GetComponent<EnemyHealth> ();
-				if (health != null) {
-					health.Kill (true);
-				}
-				return;
-			}
-			if (GameManager.current.disablePlayerCollision) {
+			// A rush runs through enemies.
+			if (rush || GameManager.current.disablePlayerCollision) {
 				return;
 			}
 			isDead = true;
