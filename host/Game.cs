@@ -13,9 +13,11 @@ namespace Host
 	public class Options
 	{
 		public string Language = "English";
+		public string ForceLanguage;                   // a forced entry in LanguageManager.forceLanguage, e.g. German
 		public string PrefsFolder;
 		public bool DeleteSave;
-		public string Scene = "Loading";
+		public string Scene = "Loading";              // or "sec_example", the level designer's example section (SectipnSetup)
+		public string DataPath;                        // Application.dataPath (Resources below it); default src/
 		public Dictionary<string, object> Engagement;  // the analytics' onGameStart parameters, e.g. checkpointFrequency
 		public string ConversionData;                  // attribution JSON handed to AppsFlyerTrackerCallbacks
 		public bool RefuseSignIn;
@@ -33,7 +35,9 @@ namespace Host
 		{
 			StandIn.PrefsFolder = o.PrefsFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".runner-prefs");
 			StandIn.PersistentDataPath = StandIn.PrefsFolder;
-			if (!File.Exists(Path.Combine(StandIn.DataPath, "Assembly-CSharp.csproj"))) // not found from here or the build output
+			if (o.DataPath != null)
+				StandIn.DataPath = o.DataPath;
+			else if (!File.Exists(Path.Combine(StandIn.DataPath, "Assembly-CSharp.csproj"))) // not found from here or the build output
 				StandIn.DataPath = Path.GetFullPath(typeof(Game).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "SrcFolder").Value);
 			StandIn.ResourcesRoot = Path.Combine(StandIn.DataPath, "Resources");
 			Directory.CreateDirectory(StandIn.PrefsFolder);
@@ -45,14 +49,17 @@ namespace Host
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Application.version = GlobalVariable.ClientVersion;
 			DeltaDNA.DDNA.EngagementAnswer = o.Engagement;
+			DeltaDNA.DDNA.Instance.Events.Clear(); // the SDK of a new launch has recorded nothing yet
 			AppsFlyer.ConversionData = o.ConversionData;
 			GooglePlayGames.PlayGamesPlatform.RefuseSignIn = o.RefuseSignIn;
 			Heyzap.HZIncentivizedAd.Result = o.VideoResult;
 			UnityEngine.Purchasing.UnityPurchasing.Pay = false;
 			StandIn.Log = line => output.AppendLine(line);
 			GameScene.DeleteSave = o.DeleteSave;
+			GameScene.ForceLanguage = o.ForceLanguage;
 			StandIn.RegisterScene("Loading", GameScene.BuildLoading);
 			StandIn.RegisterScene("Game", GameScene.BuildGame);
+			StandIn.RegisterScene("sec_example", GameScene.BuildExample);
 			StandIn.LoadSceneNow(o.Scene);
 			// Until the Game scene is loaded and has run its first frame (its Starts).
 			for (int i = 0; i < 100 && GameManager.current == null; i++)

@@ -13,8 +13,29 @@ namespace Host
 	public static class GameScene
 	{
 		public static bool DeleteSave;
+		public static string ForceLanguage;
 
 		public static void BuildLoading() => Add<LoadManager>("LoadManager");
+
+		// The level designer's example section: the two markers 12 sectors apart, a few tagged objects with their Data
+		// (pool type and slot), a walker for the exporter's _script; SectipnSetup writes Levels/sec_example.xml on Start.
+		public static void BuildExample()
+		{
+			Obj("Start", null, "StartSection");
+			Obj("End", null, "EndSection").transform.position = new Vector3(0, 0, 22);
+			Placed("Tile", 0, 0, new Vector3(0, 0, 0));
+			Placed("Decor", 0, 2, new Vector3(-7, 0, 4)).transform.eulerAngles = new Vector3(0, 90, 0);
+			Placed("Coin", 2, 0, new Vector3(-2, 0.5f, 8));
+			Placed("Guns", 2, 3, new Vector3(0, 0.5f, 12));
+			Placed("Enemy", 1, 2, new Vector3(2, 0, 16));
+			var walker = Placed("EnemyLive", 1, 1, new Vector3(0, 0, 18));
+			walker.time = 0.5f;
+			walker.speed = 2;
+			var walk = walker.gameObject.AddComponent<WalkEnemy>();
+			walk.enemy = walker.transform;
+			walk.rgb = walker.gameObject.AddComponent<Rigidbody>();
+			Add<SectipnSetup>("SectipnSetup")._script = walk;
+		}
 
 		public static void BuildGame()
 		{
@@ -81,6 +102,7 @@ namespace Host
 			cam.orthographic = true;
 			cam.orthographicSize = 11.8f;
 			cam.transform.position = new Vector3(4, 20, -15);
+			cam.farClipPlane = 60; // it sees some 45 units ahead of the runner
 			cameraMain.red = Obj("RedOverlay", cam.gameObject, null, false);
 			cameraMain.follower = cam.transform;
 			cameraMain.target = destroyer.target = input.player = player.transform;
@@ -217,6 +239,8 @@ namespace Host
 		// The values the scene gives LanguageManager, which a Chinese system language keeps (its setter sets nothing).
 		static void SceneTexts(LanguageManager l)
 		{
+			if (ForceLanguage != null)
+				l.forceLanguage = new[] { new SysLanguage { sysLanguage = ForceLanguage, force = true } };
 			l.mainFont = Res<Font>("Fonts/Eng");
 			l.noAds = Sheet("remove_ads");
 			l.restoreIAPS = Sheet("restore_iaps");
@@ -234,7 +258,7 @@ namespace Host
 			l.IntroLoadingText = "加载中...";
 			l.IntroSkipText = "点击跳过";
 			l.notificationReminderText = "提醒你领取免费礼物吗？";
-			l.notificationReminderButtonText = "好的";
+			l.notificationReminderButtonText = "稍后再问";
 			l.notificationFreeGiftText = "免费礼物已准备好！";
 			l.notificationFreeGiftTextDay = "今天的免费礼物在等你！";
 			l.notificationDailyRewardText = "每日奖励已准备好！";
@@ -288,6 +312,15 @@ namespace Host
 			var go = Obj(name);
 			go.AddComponent<AudioSource>();
 			return go.AddComponent<T>();
+		}
+
+		static Data Placed(string tag, int type, int sprite, Vector3 position)
+		{
+			var d = Add<Data>(tag, null, tag);
+			d.type = type;
+			d.sprite = sprite;
+			d.transform.position = position;
+			return d;
 		}
 
 		static BoxCollider Box(GameObject go, Vector3 size)

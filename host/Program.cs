@@ -11,7 +11,7 @@ namespace Host
 	/// </summary>
 	public static class Program
 	{
-		const string Usage = "options: --lang LANGUAGE  --prefs DIR  --delete-save  --scene NAME  --engage key=value[,key=value]\n"
+		const string Usage = "options: --lang LANGUAGE  --force-lang LANGUAGE  --prefs DIR  --delete-save  --scene NAME  --engage key=value[,key=value]\n"
 			+ "         --conversion JSON  --refuse-sign-in  --video complete|incomplete|failed";
 
 		static int reported;
@@ -25,6 +25,7 @@ namespace Host
 				switch (args[i])
 				{
 					case "--lang": o.Language = Next(); break;
+					case "--force-lang": o.ForceLanguage = Next(); break;
 					case "--prefs": o.PrefsFolder = Next(); break;
 					case "--delete-save": o.DeleteSave = true; break;
 					case "--scene": o.Scene = Next(); break;

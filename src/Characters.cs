@@ -329,14 +329,14 @@ public class Characters : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Starts the round count at 1. The previous character is kept so UnRentCharacter can bring it
-	/// back.
+	/// Starts the round count at 0: the restart that follows counts the first run. The previous
+	/// character is kept so UnRentCharacter can bring it back.
 	/// </summary>
 	public void RentCharacter(int pos){
 		GameManager.current.SavePlayerStats("lastPlayerGift",System.DateTime.Now,0,0);
 		characters[pos].rented = true;
 
-		rentCount = 1;
+		rentCount = 0;
 
 		for (int i = 0; i < charactersForRent.Count; i++) {
 

@@ -63,8 +63,8 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A new run starts back at the start in the middle lane; a continue goes on from where the
-	/// player fell.
+	/// A new run starts back at the start in the middle lane with the start score; a continue goes on
+	/// from where the player fell.
 	/// </summary>
 	public void Reset(bool continueRun) {
 		isDead = false;
@@ -75,6 +75,7 @@ public class PlayerController : MonoBehaviour {
 		if (!continueRun) {
 			lane = 0;
 			transform.position = startPos;
+			GameManager.current.ResetScore ();
 			if (Tutorial.current != null) {
 				Tutorial.current.Reset ();
 			}

@@ -1139,11 +1139,11 @@ public class Shop : MonoBehaviour {
 	public void  GetMachineGift()
 	{
 
-		// Nothing happens unless TakeMoney succeeds.
-		if (Storage.TakeMoney (GlobalVariable.PrizeMachineCost)) {
-			UpdateCoinsText ();
+		// Nothing happens unless the balance covers the cost; Activate takes it.
+		if (Storage.GetMoneyBalance () >= GlobalVariable.PrizeMachineCost) {
 			prizeDeviceButton.SetActive (false);
 			PrizeMachine.current.Activate ();
+			UpdateCoinsText ();
 		}
 
 

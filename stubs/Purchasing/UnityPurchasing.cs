@@ -65,10 +65,10 @@ namespace UnityEngine.Purchasing
 		public ProductType type { get; internal set; }
 	}
 
-	// No store, so the metadata is blank.
+	// No store, so the metadata is blank and there is no price (null: the game keeps its own).
 	public class ProductMetadata
 	{
-		public string localizedPriceString { get { return ""; } }
+		public string localizedPriceString { get { return null; } }
 		public string localizedTitle { get { return ""; } }
 		public string localizedDescription { get { return ""; } }
 		public string isoCurrencyCode { get { return ""; } }

@@ -46,6 +46,7 @@ namespace UnityEngine
 		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 	}
 
 	public class Light : Behaviour { }
@@ -74,7 +75,16 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
+		// Seen by the main camera: between its near and far planes along z (nothing is projected).
+		public bool isVisible
+		{
+			get
+			{
+				var cam = Camera.main;
+				float dz = cam == null ? 0 : transform.position.z - cam.transform.position.z;
+				return enabled && gameObject.activeInHierarchy && (cam == null || dz >= cam.nearClipPlane && dz <= cam.farClipPlane);
+			}
+		}
 	}
 
 	public class MeshRenderer : Renderer { }
