@@ -112,7 +112,7 @@ public class Issue10Tests : GameTest
 		Run("call IAPManager.BuyMyItem com.dorverel.zcmc.noads", "wait 1");
 		Characters.current.SelectChar(3);
 		BonusShop.current.SetPurchased(3);
-		int coins = Storage.GetMoneyBalance(), best = Gm.bestScore, hi = Gm.hiScore;
+		int coins = Gm.currentCoin, best = Gm.bestScore, hi = Gm.hiScore;
 		Assert.True(best > 0);
 		Restart();
 		string menu = Run("wait 1", "tap", "wait 1", "show AllCanvas/MainMenu/BestScore", "show GameCanvas");

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Issue 9: the offers panel, renting a character, the rewarded-video gift, banner ads.</summary>
 public class Issue9OfferTests : GameTest
 {
-	// From the start to the first game over (a swipe into level 1's barrier after the tutorial), then a run more.
+	// To the first game over (into level 1's barrier after the tutorial); a run more.
 	static readonly string[] ToGameOver = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 6", "swipe right", "wait 20" };
 	static readonly string[] Again = { "call GuiManager.RestartGame", "swipe right", "wait 9" };
 
@@ -14,9 +14,8 @@ public class Issue9OfferTests : GameTest
 
 	static int[] Rebuilt()
 	{
-		var panel = EventManager.current.gameObject;
-		panel.SetActive(false);
-		panel.SetActive(true);
+		EventManager.current.gameObject.SetActive(false);
+		EventManager.current.gameObject.SetActive(true);
 		return Shown();
 	}
 
@@ -55,7 +54,7 @@ public class Issue9OfferTests : GameTest
 		GameManager.current.freePlayerStartEventCounter = 9;
 		Run(Again);
 		Assert.Equal(10, PlayerPrefs.GetInt("freePlayerStartEventCounter"));
-		Run("call AdsManager.IncGamoverValues", "call AdsManager.IncGamoverValues", "call AdsManager.IncGamoverValues");
+		Run(Enumerable.Repeat("call AdsManager.IncGamoverValues", 3).ToArray());
 		Assert.Equal(5, PlayerPrefs.GetInt("interstantialGamoverCount"));
 		Run(Again);
 		Assert.Equal(1, PlayerPrefs.GetInt("freePlayerStartEventCounter"));
@@ -69,7 +68,7 @@ public class Issue9OfferTests : GameTest
 		GameManager.current.freePlayerStartEventCounter = 9;
 		Run(Again);
 		Assert.Equal(new[] { 4 }, Shown());
-		Assert.Equal(0f, EventManager.current.InstantiatedEventList[0].transform.localPosition.y);
+		Assert.Equal(0f, EventManager.current.content.GetChild(0).localPosition.y);
 		Assert.Contains("Player/Runner06(Clone)", Run("call TestPlayerEvent.Push", "show Player/"));
 		Run(Again);
 		Assert.Equal(new[] { 8 }, Shown());
@@ -86,11 +85,10 @@ public class Issue9OfferTests : GameTest
 	{
 		Run(ToGameOver);
 		var gm = GameManager.current;
-		var chars = Characters.current;
 		gm.freePlayerStartEventCounter = 9;
 		Run(Again);
 		Run("call TestPlayerEvent.Push");
-		Assert.Equal(new[] { 5, 9, 14, 18, 22, 2 }, chars.charactersForRent.Select(r => r.num));
+		Assert.Equal(new[] { 5, 9, 14, 18, 22, 2 }, Characters.current.charactersForRent.Select(r => r.num));
 		for (int run = 1; run < 3; run++)
 		{
 			Run("swipe right", "wait 9");
@@ -108,7 +106,7 @@ public class Issue9OfferTests : GameTest
 		gm.freePlayerStartEventCounter = 9;
 		Run(Again);
 		Assert.Equal(new[] { 4 }, Shown());
-		Assert.Equal(9, chars.GetCharacterForRent());
+		Assert.Equal(9, Characters.current.GetCharacterForRent());
 	}
 
 	[Fact]
