@@ -245,10 +245,16 @@ namespace Host
 			l.noAds = Sheet("remove_ads");
 			l.restoreIAPS = Sheet("restore_iaps");
 			l.howToPlay = Sheet("how_to_play");
-			foreach (var (field, art) in new[] { ("continueImage", "continue"), ("levelImage", "level"), ("saveProgressImage", "save_progress"),
-				("mainLogo", "logo"), ("GOmainWinBestText", "best_gamover"), ("GOmainWorldBestText", "world_gamover"), ("LevelCompleteText1", "level_complete"),
-				("LevelCompleteText2", "complete_complete"), ("NewBestScoreText1", "new_best_score1"), ("NewBestScoreText2", "new_best_score2") })
-				typeof(LanguageManager).GetField(field).SetValue(l, Res<Sprite>("label/" + art + "_EN"));
+			l.continueImage = Res<Sprite>("label/continue_EN");
+			l.levelImage = Res<Sprite>("label/level_EN");
+			l.saveProgressImage = Res<Sprite>("label/save_progress_EN");
+			l.mainLogo = Res<Sprite>("label/logo_EN");
+			l.GOmainWinBestText = Res<Sprite>("label/best_gamover_EN");
+			l.GOmainWorldBestText = Res<Sprite>("label/world_gamover_EN");
+			l.LevelCompleteText1 = Res<Sprite>("label/level_complete_EN");
+			l.LevelCompleteText2 = Res<Sprite>("label/complete_complete_EN");
+			l.NewBestScoreText1 = Res<Sprite>("label/new_best_score1_EN");
+			l.NewBestScoreText2 = Res<Sprite>("label/new_best_score2_EN");
 			l.dailyReward = "天";
 			l.rateMainText = "喜欢这个游戏吗？";
 			l.rateNoText = "请告诉我们哪里不好。";

@@ -7,8 +7,6 @@ using UnityEngine;
 public class AppsFlyerTrackerCallbacks : MonoBehaviour {
 
 	public void didReceiveConversionData(string conversionData) {
-		if (AppsFlyerManager.current != null) {
-			AppsFlyerManager.current.ParseConverationData (conversionData);
-		}
+		AppsFlyerManager.current.ParseConverationData (conversionData);
 	}
 }

@@ -31,9 +31,6 @@ public class PlayerController : MonoBehaviour {
 		current = this;
 		startPos = transform.position;
 		gameObject.tag = "Player";
-		if (GetComponent<Collider> () == null) {
-			gameObject.AddComponent<BoxCollider> ();
-		}
 	}
 
 	/// <summary>
@@ -76,9 +73,7 @@ public class PlayerController : MonoBehaviour {
 			lane = 0;
 			transform.position = startPos;
 			GameManager.current.ResetScore ();
-			if (Tutorial.current != null) {
-				Tutorial.current.Reset ();
-			}
+			Tutorial.current.Reset ();
 		}
 		run = true;
 	}
@@ -97,24 +92,21 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public void PlayerMoveLeft() {
-		if (!run || lane <= -1) {
-			return;
-		}
-		lane--;
-		AudioManager.current.PlaySwipeSound ();
-		if (anim != null) {
-			anim.SetTrigger ("left");
-		}
+		Move (-1, "left");
 	}
 
 	public void PlayerMoveRight() {
-		if (!run || lane >= 1) {
+		Move (1, "right");
+	}
+
+	void Move(int dir, string trigger) {
+		if (!run || Mathf.Abs (lane + dir) > 1) {
 			return;
 		}
-		lane++;
+		lane += dir;
 		AudioManager.current.PlaySwipeSound ();
 		if (anim != null) {
-			anim.SetTrigger ("right");
+			anim.SetTrigger (trigger);
 		}
 	}
 
@@ -179,9 +171,7 @@ public class PlayerController : MonoBehaviour {
 			CameraMain.current.ZoomCamera (transform.position);
 			GameManager.current.LevelComplete ();
 		} else if (obj.CompareTag ("TutorialTrigger")) {
-			if (Tutorial.current != null) {
-				Tutorial.current.ShowNextHint ();
-			}
+			Tutorial.current.ShowNextHint ();
 		}
 	}
 }

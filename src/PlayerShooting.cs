@@ -21,9 +21,6 @@ public class PlayerShooting : MonoBehaviour {
 	void Awake() {
 		// AudioManager sets the gun volume from its own Awake, so this one has to wake first.
 		current = this;
-		if (gunAudio == null) {
-			gunAudio = gameObject.AddComponent<AudioSource> ();
-		}
 	}
 
 	public void StartFire() {

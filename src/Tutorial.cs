@@ -20,10 +20,6 @@ public class Tutorial : MonoBehaviour {
 		current = this;
 	}
 
-	void Start() {
-		hint.gameObject.SetActive (false);
-	}
-
 	public void Reset() {
 		step = 0;
 		hideTime = 0;

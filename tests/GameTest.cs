@@ -22,6 +22,11 @@ public abstract class GameTest : IDisposable
 		Game.Start(o);
 	}
 
+	/// <summary>From the start into a run.</summary>
+	protected void Play() => Run("wait 1", "tap", "wait 1", "call GuiManager.RestartGame");
+	/// <summary>From the start to the first game over: after the tutorial, a swipe into level 1's barrier.</summary>
+	protected static readonly string[] ToGameOver = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 6", "swipe right", "wait 20" };
+
 	/// <summary>Runs console commands one after another; returns all they printed.</summary>
 	protected string Run(params string[] lines)
 	{

@@ -64,8 +64,11 @@ public class Issue10Tests : GameTest
 		for (int n = 1; n <= 1000; n++)
 		{
 			StartRate.current.CheckRateTimer();
-			if (UnityEngine.Object.FindObjectOfType(typeof(RateUs)) != null && Game.Run("wait 0.1") != null)
-				return n; // its Start has run
+			if (UnityEngine.Object.FindObjectOfType(typeof(RateUs)) != null)
+			{
+				Game.Run("wait 0.1"); // its Start runs
+				return n;
+			}
 		}
 		return 0;
 	}

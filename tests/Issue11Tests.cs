@@ -6,8 +6,8 @@ using Xunit;
 /// <summary>Issue 11: sign-in, the leaderboard, achievements and the in-run ladder strip.</summary>
 public class Issue11Tests : GameTest
 {
-	static readonly string[] Play = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 2" };
-	// After Play: a swipe into level 1's barrier, and no to the continue offer.
+	static readonly string[] IntoARun = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 2" };
+	// After IntoARun: a swipe into level 1's barrier, and no to the continue offer.
 	static readonly string[] Die = { "wait 4", "swipe right", "wait 9", "call GuiManager.ContinueNoButton" };
 
 	static string Rows() => string.Join(" | ", Ladder.current.ladder.Select(r => r.ava.UName.text + " " + r.ava.UScore.text));
@@ -15,7 +15,7 @@ public class Issue11Tests : GameTest
 	[Fact]
 	public void TheStartSignsInAndTheGameOverReportsTheBestScoreThatTheButtonsShow()
 	{
-		string s = Run(Play) + Run(Die);
+		string s = Run(IntoARun) + Run(Die);
 		Assert.Contains("SUCCSESS LOG with Play Game.", s);
 		int best = GameManager.current.bestScore;
 		Assert.Contains("Reporting GOOGLE score " + best + " on leaderboard", s);
@@ -27,11 +27,11 @@ public class Issue11Tests : GameTest
 	[Fact]
 	public void AchievementsAreReportedOnceMarkedOnSuccessAndKeptAcrossRestarts()
 	{
-		string s = Run(Play) + Run("call GameManager.UpdateScore 10", "call ShareManager.Share");
+		string s = Run(IntoARun) + Run("call GameManager.UpdateScore 10", "call ShareManager.Share");
 		foreach (var id in new[] { "FIRST_STEPS", "ITS_ONLY_THE_BEGINNING", "SOCIAL_BUTTERFLY" })
 			Assert.Contains("Successfully reported achievement YOUR_ACHIEVEMENT_ID_" + id, s);
 		Restart(new Options { RefuseSignIn = true });
-		s = Run(Play) + Run("call GameManager.UpdateScore 100");
+		s = Run(IntoARun) + Run("call GameManager.UpdateScore 100");
 		Assert.Contains("Failed to authenticate", s);
 		Assert.DoesNotContain("Successfully reported", s);
 		Assert.Equal(2, PlayerPrefs.GetInt("achievement Persistence"));
@@ -50,7 +50,7 @@ public class Issue11Tests : GameTest
 	[Fact]
 	public void TheStripClimbsDuringARunAndASavedCheckpointBecomesTheStartAGameOverGoesBackTo()
 	{
-		Run(Play);
+		Run(IntoARun);
 		Assert.StartsWith("Me " + GameManager.current.playerScore + " | ", Rows());
 		Assert.Equal(1, Ladder.current.GetComponent<Animator>().GetInteger("show"));
 		Run("call GameManager.UpdateScore 30");
@@ -67,7 +67,7 @@ public class Issue11Tests : GameTest
 	[Fact]
 	public void WithoutFriendsThePlayerStartsUnderTheFillersClimbsOneAPointAndComesBackAtGameOver()
 	{
-		Run(Play);
+		Run(IntoARun);
 		var um = UserManager.current;
 		var values = um.pointer.Select(p => um.userData[p].value).ToList();
 		Assert.Equal(9, values.Count);

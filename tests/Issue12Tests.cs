@@ -7,9 +7,6 @@ using Xunit;
 /// <summary>Issue 12: the language LanguageManager picks at the start and what then shows it.</summary>
 public class Issue12LanguageTests : GameTest
 {
-	// From the start to the first game over: a swipe into the barrier of level 1.
-	public static readonly string[] ToGameOver = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 6", "swipe right", "wait 20" };
-
 	public Issue12LanguageTests() : base(new Options { Language = "Russian" }) { }
 
 	[Fact]
@@ -53,7 +50,7 @@ public class Issue12OrientationTests : GameTest
 	[Fact]
 	public void ATurnEasesTheCameraOverTwoSecondsAndShowsTheBannerAgain()
 	{
-		Assert.Contains("Heyzap banner shown", Run(Issue12LanguageTests.ToGameOver));
+		Assert.Contains("Heyzap banner shown", Run(ToGameOver));
 		var cam = Camera.main;
 		Assert.Equal(11.8f, cam.orthographicSize);
 		string turn = Run("rotate 1920 1080", "wait 1");

@@ -34,7 +34,7 @@ public class Issue13AnalyticsTests : GameTest
 	[Fact]
 	public void EventsAreRecordedWhereTheGameRaisesThemAndQuitUploadsThem()
 	{
-		string s = Run(Issue12LanguageTests.ToGameOver) + Run("call EventManager.ActivateEvent 0 0", "wait 2", "call RewardedVideo.YesButton",
+		string s = Run(ToGameOver) + Run("call EventManager.ActivateEvent 0 0", "wait 2", "call RewardedVideo.YesButton",
 			"call ShareManager.Share", "call GuiManager.RateUsButton", "call GuiManager.LoadGift 0", "wait 1", "call FreeGift.Deactivate", "wait 1",
 			"call LocalPushWindow.YesButton", "call FreeGift.LoadGame", "call Storage.GiveMoney 1000", "call GuiManager.LoadShop 1", "wait 1",
 			"call PrizeMachine.Activate", "call PrizeMachine.Deactivate", "wait 1", "call Shop.Back", "wait 1");

@@ -7,8 +7,6 @@ public class Issue4Tests : GameTest
 {
 	static Transform Player => PlayerController.current.transform;
 
-	void Play() => Run("wait 1", "tap", "wait 1", "call GuiManager.RestartGame");
-
 	// A run with the level's objects cleared away, so only what a test spawns is met.
 	void PlayOnAnEmptyTrack()
 	{

@@ -10,8 +10,6 @@ public class Issue6Tests : GameTest
 	static string[] Window => SpawnList.current.levelGlobal.Select(l => l.type).ToArray();
 	static string Checkpoint => DeltaDNA.DDNA.Instance.Events.Last(e => e.Name == "setCheckpoint").Parameters["itemName"].ToString();
 
-	void Play() => Run("wait 1", "tap", "wait 1", "call GuiManager.RestartGame");
-
 	// The save offer's buttons after that wait.
 	string NextOffer(float wait) => Run("wait " + wait, "show SaveProgress/");
 

@@ -6,8 +6,7 @@ using Xunit;
 /// <summary>Issue 9: the offers panel, renting a character, the rewarded-video gift, banner ads.</summary>
 public class Issue9OfferTests : GameTest
 {
-	// To the first game over (into level 1's barrier after the tutorial); a run more.
-	static readonly string[] ToGameOver = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 6", "swipe right", "wait 20" };
+	// After the first game over, a run more.
 	static readonly string[] Again = { "call GuiManager.RestartGame", "swipe right", "wait 9" };
 
 	static int[] Shown() => EventManager.current.eventListPriority2.Select(e => e.eventElement).ToArray();

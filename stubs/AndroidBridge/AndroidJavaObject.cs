@@ -11,7 +11,7 @@ namespace UnityEngine
 		const string AdvertisingIdKey = "AndroidBridge.advertisingId";
 		readonly string className;
 
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className) { this.className = className; }
 
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName); }

@@ -49,8 +49,7 @@ namespace DeltaDNA
 
 	public class Engagement
 	{
-		public readonly string DecisionPoint;
-		public Engagement(string decisionPoint) { DecisionPoint = decisionPoint; }
+		public Engagement(string decisionPoint) { }
 	}
 
 	public class GameEvent

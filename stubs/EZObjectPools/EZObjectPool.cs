@@ -8,11 +8,9 @@ namespace EZObjectPools
 	{
 		static readonly Dictionary<string, EZObjectPool> sharedPools = new Dictionary<string, EZObjectPool>();
 
-		public GameObject Template;
-		public string PoolName;
-		public int PoolSize;
-		public bool AutoResize;
-		public bool Shared;
+		GameObject template;
+		int poolSize;
+		bool autoResize;
 		readonly List<GameObject> objects = new List<GameObject>();
 
 		// A shared pool of the same name that still exists is handed back instead of a new one.
@@ -22,11 +20,9 @@ namespace EZObjectPools
 			if (shared && sharedPools.TryGetValue(name, out pool) && pool != null)
 				return pool;
 			pool = new GameObject(name).AddComponent<EZObjectPool>();
-			pool.Template = template;
-			pool.PoolName = name;
-			pool.PoolSize = size;
-			pool.AutoResize = autoResize;
-			pool.Shared = shared;
+			pool.template = template;
+			pool.poolSize = size;
+			pool.autoResize = autoResize;
 			if (instantiateImmediate)
 				while (pool.objects.Count < size)
 					pool.AddCopy();
@@ -37,19 +33,19 @@ namespace EZObjectPools
 
 		GameObject AddCopy()
 		{
-			GameObject copy = (GameObject)Instantiate(Template);
+			GameObject copy = (GameObject)Instantiate(template);
 			copy.SetActive(false);
 			copy.transform.SetParent(transform, false);
 			objects.Add(copy);
 			return copy;
 		}
 
-		// Places and activates an inactive copy; a new one is made while under PoolSize, or past it with AutoResize.
+		// Places and activates an inactive copy; a new one is made while under the pool's size, or past it with autoResize.
 		public bool TryGetNextObject(Vector3 pos, Vector3 eulerRotation, out GameObject obj)
 		{
 			objects.RemoveAll(o => o == null);
 			obj = objects.Find(o => !o.activeSelf);
-			if (obj == null && (AutoResize || objects.Count < PoolSize))
+			if (obj == null && (autoResize || objects.Count < poolSize))
 				obj = AddCopy();
 			if (obj == null)
 				return false;

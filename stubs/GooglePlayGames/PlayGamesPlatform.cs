@@ -1,6 +1,5 @@
 // Stands in for Google Play Games sign-in and leaderboards (GooglePlayGames): one local player, scores kept for the session.
 // Setting: PlayGamesPlatform.RefuseSignIn (bool): while true, Authenticate answers false.
-// Kept: PlayGamesPlatform.Instance.Scores (best score per leaderboard id), .Achievements (progress per id).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,8 +29,8 @@ namespace GooglePlayGames
 		static PlayGamesPlatform instance;
 		public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
 
-		public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
-		public readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
+		internal readonly Dictionary<string, long> Scores = new Dictionary<string, long>(); // best score per leaderboard id
+		readonly Dictionary<string, double> Achievements = new Dictionary<string, double>(); // progress per id
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
 		// A new session: nothing signed in, nothing reported.

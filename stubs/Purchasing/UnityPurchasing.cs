@@ -43,17 +43,16 @@ namespace UnityEngine.Purchasing
 	public class ConfigurationBuilder : IGooglePlayConfiguration
 	{
 		internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
-		internal string publicKey;
 
 		public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
 
 		public T Configure<T>() where T : IStoreConfiguration { return (T)(object)this; }
 
-		public void SetPublicKey(string key) { publicKey = key; }
+		public void SetPublicKey(string key) { }
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
+			products.Add(new ProductDefinition { id = id, storeSpecificId = id });
 			return this;
 		}
 	}
@@ -62,7 +61,6 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; internal set; }
 		public string storeSpecificId { get; internal set; }
-		public ProductType type { get; internal set; }
 	}
 
 	// No store, so the metadata is blank and there is no price (null: the game keeps its own).

@@ -11,34 +11,23 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public string state { get; private set; } = "";
 		public bool isInitialized => isActiveAndEnabled;
-		public void Play(string stateName) => Play(stateName, -1, 0f);
-		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
-		public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
-		public void Stop() => state = "";
+		public void Play(string stateName, int layer, float normalizedTime) { }
+		public void Stop() { }
 		public void SetBool(string name, bool value) => parameters[name] = value;
-		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 		public void SetInteger(string name, int value) => parameters[name] = value;
 		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
 		public void SetTrigger(string name) => parameters[name] = true;
 	}
 
-	public class AudioSource : Behaviour, IActivation
+	// Nothing is heard, and nothing asks whether it plays.
+	public class AudioSource : Behaviour
 	{
-		float startedAt;
-		bool playing;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool mute { get; set; }
-		public bool loop { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying => playing && clip != null && (loop || Time.time - startedAt < clip.length);
-		public void Play() { playing = true; startedAt = Time.time; }
-		public void Stop() => playing = false;
-		public void PlayOneShot(AudioClip clip) { }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-		void IActivation.Activated(bool on) { if (on && playOnAwake && enabled && clip != null) Play(); else if (!on) Stop(); }
 	}
 
 	public class Camera : Behaviour
@@ -55,21 +44,12 @@ namespace UnityEngine
 	{
 		float startedAt;
 		bool playing;
-		public bool playOnAwake { get; set; } = true;
-		public struct MainModule
-		{
-			internal ParticleSystem system;
-			public float duration { get => system.duration; set => system.duration = value; }
-			public bool loop { get => system.loop; set => system.loop = value; }
-		}
 		float duration = 5f;
 		bool loop = true;
-		public MainModule main => new MainModule { system = this };
-		public bool isPlaying => playing && (loop || Time.time - startedAt < duration);
-		public bool IsAlive() => isPlaying;
+		public bool IsAlive() => playing && (loop || Time.time - startedAt < duration);
 		public void Play() { playing = true; startedAt = Time.time; }
 		public void Stop() => playing = false;
-		void IActivation.Activated(bool on) { if (on && playOnAwake) Play(); else if (!on) Stop(); }
+		void IActivation.Activated(bool on) { if (on) Play(); else Stop(); }
 	}
 
 	public class Renderer : Component

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -28,7 +27,6 @@ namespace UnityEngine
 		}
 
 		public GameObject gameObject => this;
-		public Scene scene => new Scene(transform.root.gameObject.sceneHandle);
 		internal void SetScene(int handle) => sceneHandle = handle;
 		public bool activeSelf => _active;
 		internal void SetActiveQuietly(bool value) => _active = value;
@@ -62,14 +60,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && Alive(c));
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && Alive(c));
-		public T[] GetComponents<T>() => components.Where(c => c is T && Alive(c)).Cast<T>().ToArray();
-		public Component[] GetComponents(Type type) => components.Where(c => type.IsInstanceOfType(c) && Alive(c)).ToArray();
-		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-		public T[] GetComponentsInChildren<T>(bool includeInactive) =>
-			World.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+		public T GetComponentInChildren<T>() =>
+			World.Subtree(this).Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)
@@ -77,15 +69,13 @@ namespace UnityEngine
 			return default;
 		}
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName) => SendMessage(methodName, null);
+		public void SendMessage(string methodName, object value)
 		{
 			bool any = false;
 			foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
 				if (Alive(mb)) any |= World.Send(mb, methodName, value, true);
-			if (!any && options == SendMessageOptions.RequireReceiver)
+			if (!any)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -103,10 +93,7 @@ namespace UnityEngine
 			}
 			return World.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag) => World.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -29,8 +29,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => World.Schedule(this, methodName, time, repeatRate);
 		public void CancelInvoke() => World.invokes.RemoveAll(i => i.owner == (object)this);
 		public void CancelInvoke(string methodName) => World.invokes.RemoveAll(i => i.owner == (object)this && i.name == methodName);
-		public bool IsInvoking() => World.invokes.Exists(i => i.owner == (object)this);
-		public bool IsInvoking(string methodName) => World.invokes.Exists(i => i.owner == (object)this && i.name == methodName);
 
 		public static void print(object message) => Debug.Log(message);
 	}

@@ -48,7 +48,6 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
@@ -65,7 +64,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 		public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type);
 	}
 
@@ -129,7 +127,7 @@ namespace UnityEngine
 	}
 
 	public class Font : Object { }
-	public class AudioClip : Object { public float length { get; set; } = 1f; }
+	public class AudioClip : Object { }
 	public class Material : Object { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -238,7 +236,6 @@ namespace UnityEngine
 				case null: return null;
 				case Object o: return map.TryGetValue(o, out var m) ? m : o;
 				case string _: return v;
-				case Events.UnityEventBase e: return e.Copy();
 				case Array a:
 					var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 					for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map), i);

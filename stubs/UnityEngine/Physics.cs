@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum ForceMode { Impulse = 1 }
 
 	public struct Bounds
 	{
@@ -23,15 +23,14 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public Vector3 center { get; set; }
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+		public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
 		protected virtual Vector3 LocalSize => Vector3.one;
 		public Bounds bounds
 		{
 			get
 			{
 				Vector3 s = Vector3.Scale(LocalSize, transform.lossyScale);
-				return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+				return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
 			}
 		}
 	}
@@ -42,40 +41,13 @@ namespace UnityEngine
 		protected override Vector3 LocalSize => size;
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius { get; set; } = 0.5f;
-		protected override Vector3 LocalSize => Vector3.one * (2 * radius);
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
-		protected override Vector3 LocalSize
-		{
-			get
-			{
-				float d = 2 * radius, h = Math.Max(height, d);
-				return new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d);
-			}
-		}
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
-		public float mass { get; set; } = 1f;
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			float dt = Time.fixedDeltaTime;
-			velocity += mode == ForceMode.Impulse ? force / mass : mode == ForceMode.VelocityChange ? force
-				: mode == ForceMode.Acceleration ? force * dt : force * dt / mass;
-		}
+		// An impulse on a unit mass.
+		public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
 	}
 
 	public static class Physics

@@ -9,32 +9,25 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
+		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static int frameCount { get; private set; }
 		internal static void Advance(float step)
 		{
-			frameCount++;
-			unscaledDeltaTime = step; unscaledTime += step;
+			realtimeSinceStartup += step;
 			deltaTime = step * timeScale; time += deltaTime;
 		}
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27, RightArrow = 275, LeftArrow = 276 }
 
 	public static class Input
 	{
@@ -44,16 +37,13 @@ namespace UnityEngine
 		public static int touchCount => touches.Count;
 		public static Touch GetTouch(int index) => touches[index];
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-		public static bool GetKey(KeyCode key) => keysDown.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => false;
 		public static bool GetButtonDown(string buttonName) => false;
 		public static bool GetButtonUp(string buttonName) => false;
-		public static float GetAxisRaw(string axisName) => axisName == "Horizontal" ? Axis(KeyCode.RightArrow, KeyCode.LeftArrow) : axisName == "Vertical" ? Axis(KeyCode.UpArrow, KeyCode.DownArrow) : 0;
-		static float Axis(KeyCode plus, KeyCode minus) => (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0);
-		internal static void SetTouch(TouchPhase phase, Vector2 position, Vector2 delta)
+		public static float GetAxisRaw(string axisName) => axisName != "Horizontal" ? 0 : (GetKeyDown(KeyCode.RightArrow) ? 1 : 0) - (GetKeyDown(KeyCode.LeftArrow) ? 1 : 0);
+		internal static void SetTouch(TouchPhase phase, Vector2 position)
 		{
 			touches.Clear();
-			touches.Add(new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta });
+			touches.Add(new Touch { phase = phase, position = position });
 		}
 		internal static void Clear() { touches.Clear(); keysDown.Clear(); }
 	}
@@ -66,12 +56,11 @@ namespace UnityEngine
 		public static int width { get; set; } = 1080;
 		public static int height { get; set; } = 1920;
 		public static float dpi { get; set; } = 420f;
-		static ScreenOrientation requested = ScreenOrientation.Portrait;
-		// The current orientation follows the size; setting it records what the game asked for.
+		// The orientation follows the size; what the game asks for does not turn the device.
 		public static ScreenOrientation orientation
 		{
 			get => height > width ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
-			set => requested = value;
+			set { }
 		}
 	}
 
@@ -83,7 +72,6 @@ namespace UnityEngine
 		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
 	}
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -92,7 +80,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string version { get; set; } = "1.0";
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) => StandIn.Log("OpenURL: " + url);
 		public static void Quit() => StandIn.Log("Application.Quit");

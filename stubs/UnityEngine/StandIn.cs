@@ -46,7 +46,6 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) => SceneManager.registry[name] = build;
 		public static void LoadSceneNow(string name) => SceneManager.Load(name, LoadSceneMode.Single);
 		public static IEnumerable<GameObject> AllObjects => World.AllObjects();
-		public static void FillUnset(Component c) => Filler.Fill(c, 0);
 
 		public static void Frame() => World.Frame();
 		public static void Run(float seconds)
@@ -58,16 +57,16 @@ namespace UnityEngine
 		public static void Touch(Vector2 from, Vector2 to, int frames)
 		{
 			Vector2 last = from;
-			Input.SetTouch(TouchPhase.Began, from, Vector2.zero);
+			Input.SetTouch(TouchPhase.Began, from);
 			World.Frame();
 			for (int i = 1; i <= frames; i++)
 			{
 				Vector2 p = from + (to - from) * ((float)i / frames);
-				Input.SetTouch(p == last ? TouchPhase.Stationary : TouchPhase.Moved, p, p - last);
+				Input.SetTouch(p == last ? TouchPhase.Stationary : TouchPhase.Moved, p);
 				last = p;
 				World.Frame();
 			}
-			Input.SetTouch(TouchPhase.Ended, to, to - last);
+			Input.SetTouch(TouchPhase.Ended, to);
 			World.Frame();
 		}
 

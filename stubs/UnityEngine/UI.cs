@@ -1,32 +1,10 @@
-// Stands in for UnityEngine.UI (Text, Image, Button and their bases), UnityEngine.Events (UnityEvent, UnityAction) and
+// Stands in for UnityEngine.UI (Text, Image, Button and their bases), UnityEngine.Events (UnityAction) and
 // UnityEngine.EventSystems (UIBehaviour, EventSystem): state is kept, nothing is drawn.
-using System;
-using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
-	public abstract class UnityEventBase
-	{
-		public abstract void RemoveAllListeners();
-		internal abstract UnityEventBase Copy();
-	}
-
-	[Serializable]
-	public class UnityEvent : UnityEventBase
-	{
-		List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
-		public override void RemoveAllListeners() => calls.Clear();
-		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-		internal override UnityEventBase Copy() { var e = (UnityEvent)MemberwiseClone(); e.calls = new List<UnityAction>(calls); return e; }
-	}
-
 }
 
 namespace UnityEngine.EventSystems
@@ -58,13 +36,11 @@ namespace UnityEngine.UI
 		string _text = "";
 		public virtual string text { get => _text; set => _text = value ?? ""; }
 		public Font font { get; set; }
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
 		public void SetNativeSize()
 		{
 			if (sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -79,10 +55,7 @@ namespace UnityEngine.UI
 
 	public struct SpriteState
 	{
-		public Sprite highlightedSprite { get; set; }
 		public Sprite pressedSprite { get; set; }
-		public Sprite selectedSprite { get; set; }
-		public Sprite disabledSprite { get; set; }
 	}
 
 	public class Selectable : UIBehaviour
@@ -92,9 +65,5 @@ namespace UnityEngine.UI
 		public SpriteState spriteState { get; set; }
 	}
 
-	public class Button : Selectable
-	{
-		[Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-	}
+	public class Button : Selectable { }
 }
