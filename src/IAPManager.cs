@@ -246,6 +246,12 @@ public class IAPManager : MonoBehaviour, IStoreListener
 	{
 		if (IsInitialized())
 		{
+			if (restore)
+			{
+				m_StoreExtensionProvider.GetExtension<IGooglePlayStoreExtensions>().RestoreTransactions(onRestoreTransactionsFinished);
+				return;
+			}
+
 			if (Shop.current!=null)
 			{
 			Shop.current.DisableControlBeforePurchase();

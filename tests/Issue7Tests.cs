@@ -53,6 +53,22 @@ public class Issue7ShopTests : GameTest
 	}
 
 	[Fact]
+	public void RestoreBringsBackAWipedPaidCharacterAndClosesItsWindow()
+	{
+		UnityPurchasing.Pay = true;
+		Run("call IAPManager.BuyMyItem " + IAPManager.CHAR1_PRODUCT_ID, "wait 1");
+		Storage.AddItem(IAPManager.CHAR1_PRODUCT_ID, 0);
+		Characters.current.characters[1].purchased = false;
+		Run("call GuiManager.ShowAdditionalWindow", "call GuiManager.RestorePurchases");
+		Assert.Contains("onRestoreTransactionsFinished", Run("wait 1"));
+		Assert.Equal("", Run("show IAPConnect"));
+		Assert.True(Characters.current.GetIfPurchaced(1));
+		Restart(Ads()); // the shop reads what is owned when it is built
+		Assert.Contains("Owned: 2/24", Run("wait 1", "tap", "wait 1", "call GuiManager.LoadShop 0", "wait 1", "show ShopGUI/Owned"));
+		Assert.DoesNotContain("Runner02", Run("show Lock"));
+	}
+
+	[Fact]
 	public void ThePrizeMachineCostsOnceAwardsTheQueueHeadAndKeepsItsQueue()
 	{
 		Storage.GiveMoney(250);

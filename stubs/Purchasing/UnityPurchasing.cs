@@ -1,5 +1,6 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing): no store here, so no prices, and purchases go unpaid.
 // Setting: UnityPurchasing.Pay (bool): while true, a purchase pays (ProcessPurchase); else OnPurchaseFailed(PaymentDeclined).
+// Restore hands back the non-consumables paid for while this store ran, then answers true.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,17 @@ namespace UnityEngine.Purchasing
 		void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
 	}
 
-	public interface IExtensionProvider { }
+	public interface IExtensionProvider
+	{
+		T GetExtension<T>() where T : IStoreExtension;
+	}
+
+	public interface IStoreExtension { }
+
+	public interface IGooglePlayStoreExtensions : IStoreExtension
+	{
+		void RestoreTransactions(Action<bool> callback);
+	}
 
 	public interface IStoreController
 	{
@@ -52,7 +63,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new ProductDefinition { id = id, storeSpecificId = id });
+			products.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
 			return this;
 		}
 	}
@@ -61,6 +72,7 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; internal set; }
 		public string storeSpecificId { get; internal set; }
+		public ProductType type { get; internal set; }
 	}
 
 	// No store, so the metadata is blank and there is no price (null: the game keeps its own).
@@ -107,9 +119,10 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	class Store : IStoreController, IExtensionProvider
+	class Store : IStoreController, IExtensionProvider, IGooglePlayStoreExtensions
 	{
 		internal readonly IStoreListener listener;
+		readonly List<Product> paid = new List<Product>(); // the non-consumables paid for
 		public ProductCollection products { get; private set; }
 
 		public Store(IStoreListener listener, Product[] all)
@@ -127,7 +140,18 @@ namespace UnityEngine.Purchasing
 			}
 			product.transactionID = Guid.NewGuid().ToString();
 			product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
+			if (product.definition.type == ProductType.NonConsumable && !paid.Contains(product))
+				paid.Add(product);
 			listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+		}
+
+		public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
+
+		public void RestoreTransactions(Action<bool> callback)
+		{
+			foreach (var product in paid)
+				listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+			callback(true);
 		}
 	}
 
