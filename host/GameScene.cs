@@ -119,8 +119,9 @@ namespace Host
 			items.transform.position = new Vector3(0, -50, 0);
 			shop.itemsTransform = items.transform;
 			shop._Example3DObjects = items.AddComponent<Example3DObjects>();
-			prize.anim = Add<Animator>("Machine", prize.gameObject);
-			prize.prizeMachine = prize.anim.gameObject;
+			prize.anim = prize.gameObject.AddComponent<Animator>(); // the spin's end event reaches PrizeMachine
+			prize.anim.AddClip("prizedevise", 2f, "Deactivate");
+			prize.prizeMachine = Obj("Machine", prize.gameObject);
 			prize.boxEmitter = Obj("BoxEmitter", prize.gameObject, null, false);
 			var c = chars.characters;
 			var b = bonus.bonus;
@@ -137,6 +138,7 @@ namespace Host
 			var canvas = Add<Canvas>("Canvas", null, null, false).gameObject;
 			intro.game = gui.game = gm.mainCanvas = canvas;
 			intro._text = Label("Text", intro.gameObject);
+			intro.gameObject.AddComponent<Animator>().AddClip("intro", 3f, "StartMainMenu", true);
 			Add<AdsManager>("Ads", canvas); // enabled after the analytics' engagement answer, so its banner flag counts
 			var mainGui = gui.mainGUI = Obj("MainGUI", canvas);
 			var all = gui.all_canvas = Obj("AllCanvas", mainGui);
@@ -195,6 +197,7 @@ namespace Host
 			gui.coinBonus = Obj("CoinBonus", gc, null, false);
 			gui.newBestScore = Obj("NewBestScore", gc, null, false);
 			gui.newBestScore.AddComponent<DisableHiScore>();
+			gui.newBestScore.AddComponent<Animator>().AddClip("new_best", 2f, "DisableHi", true);
 			tutorial.hint = Img("Hint", gc, false);
 			var ladder = Add<Ladder>("Ladder", gc, "Ladder");
 			ladder.gameObject.AddComponent<Animator>();
@@ -221,9 +224,11 @@ namespace Host
 			gift.box_anim = Add<Animator>("Box", giftGui, null, false);
 			gift.box = gift.box_anim.gameObject;
 			gift.box.AddComponent<BoxGift>().anim = gift.box_anim;
+			gift.box_anim.AddClip("get", 1.5f, "Deactivate");
 			gift.box_daily_anim = Add<Animator>("DailyBox", giftGui, null, false);
 			gift.box_daily = gift.box_daily_anim.gameObject;
 			gift.box_daily.AddComponent<DailyGift>().anim = gift.box_daily_anim;
+			gift.box_daily_anim.AddClip("get", 1.5f, "Deactivate");
 			gift.dailyGiftRaw = Obj("DailyRewards", giftGui, null, false);
 			gift.dailyRewardRaw = Enumerable.Range(0, 5).Select(i => Obj("Day" + i, gift.dailyGiftRaw))
 				.Select(r => new DailyRewardRaw { label = Label("Label", r), price = Label("Coins", r) }).ToArray();

@@ -35,9 +35,9 @@ public class Issue13AnalyticsTests : GameTest
 	public void EventsAreRecordedWhereTheGameRaisesThemAndQuitUploadsThem()
 	{
 		string s = Run(ToGameOver) + Run("call EventManager.ActivateEvent 0 0", "wait 2", "call RewardedVideo.YesButton",
-			"call ShareManager.Share", "call GuiManager.RateUsButton", "call GuiManager.LoadGift 0", "wait 1", "call FreeGift.Deactivate", "wait 1",
+			"call ShareManager.Share", "call GuiManager.RateUsButton", "call GuiManager.LoadGift 0", "wait 1", "call FreeGift.Activate", "wait 2.5",
 			"call LocalPushWindow.YesButton", "call FreeGift.LoadGame", "call Storage.GiveMoney 1000", "call GuiManager.LoadShop 1", "wait 1",
-			"call PrizeMachine.Activate", "call PrizeMachine.Deactivate", "wait 1", "call Shop.Back", "wait 1");
+			"call PrizeMachine.Activate", "wait 3", "call Shop.Back", "wait 1");
 		UnityEngine.Purchasing.UnityPurchasing.Pay = true;
 		s += Run("call IAPManager.BuyMyItem com.dorverel.zcmc.200coins", "wait 1", "call EventManager.ActivateEvent 5 0",
 			"call GuiManager.RestartGame", "wait 35", "call GuiManager.SaveProgressYesButton", "quit");

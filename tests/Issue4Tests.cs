@@ -55,7 +55,7 @@ public class Issue4Tests : GameTest
 		Assert.False(popup.activeSelf);
 		gm.UpdateScore();
 		Assert.True(popup.activeSelf);
-		Run("call DisableHiScore.DisableHi");
+		Run("wait 2.5"); // the popup's clip hides it
 		gm.UpdateScore();
 		Assert.False(popup.activeSelf);
 	}

@@ -75,10 +75,10 @@ public class Issue7ShopTests : GameTest
 		Assert.Contains("ShopGUI/Spin", Run("call GuiManager.LoadShop 0", "wait 1", "call Shop.InShopPrizeMachineButtonClick", "show ShopGUI/Spin"));
 		Run("call Shop.GetMachineGift");
 		Assert.Equal(150, Storage.GetMoneyBalance());
-		Assert.Contains("Reward com.dorverel.zcmc.fatman", Run("call PrizeMachine.Deactivate", "wait 1"));
+		Assert.Contains("Reward com.dorverel.zcmc.fatman", Run("wait 3")); // the spin's clip ends in PrizeMachine.Deactivate
 		Assert.Contains("Owned: 2/24", Run("show ShopGUI/Owned"));
 		Assert.Equal("b3", Queue()[0]);
-		Run("call PrizeMachine.Activate", "call PrizeMachine.Deactivate", "wait 1");
+		Run("call PrizeMachine.Activate", "wait 3");
 		Assert.Equal(50, Storage.GetMoneyBalance());
 		Assert.Contains("Expiers in: 0H 59M", Run("show ShopGUI/Name"));
 		Assert.Same(BonusShop.current.bonus[3], BonusShop.current.GetActiveBonus());

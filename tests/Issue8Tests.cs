@@ -10,8 +10,7 @@ public class Issue8Tests : GameTest
 	static GameManager Gm => GameManager.current;
 	static LanguageManager Lang => LanguageManager.current;
 
-	string Claim(int kind) => Run("call GuiManager.LoadGift " + kind, "call FreeGift.Activate",
-		kind == 0 ? "call BoxGift.Deactivate" : "call DailyGift.Deactivate", "wait 4", "show GiftGUI");
+	string Claim(int kind) => Run("call GuiManager.LoadGift " + kind, "call FreeGift.Activate", "wait 5.5", "show GiftGUI");
 
 	[Fact]
 	public void TheFirstGiftIsTheLargestCountsUpAndItsWaitSurvivesARestart()
@@ -20,7 +19,7 @@ public class Issue8Tests : GameTest
 		Assert.Equal(0, GlobalVariable.GetFreeGiftWaitTimer());
 		string box = Run("call GuiManager.LoadGift 0", "show GiftGUI");
 		Assert.Contains("GiftGUI/Open", box);
-		Assert.Contains("Prize/Count: 100", Run("call FreeGift.Activate", "call BoxGift.Deactivate", "show GiftGUI"));
+		Assert.Contains("Prize/Count: 100", Run("call FreeGift.Activate", "wait 1.5", "show GiftGUI"));
 		int counted = int.Parse(Run("wait 1.3", "show GiftGUI/Coins").Split(": ")[1]); // 0.7 s, then a coin a frame
 		Assert.InRange(counted, 20, 40);
 		Assert.Equal(0, Storage.GetMoneyBalance());

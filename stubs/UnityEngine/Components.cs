@@ -8,16 +8,50 @@ namespace UnityEngine
 	// Built-in components that react when their object turns active or inactive (play on awake).
 	internal interface IActivation { void Activated(bool on); }
 
-	public class Animator : Behaviour
+	// Plays only the clips the scene declares (AddClip): a state that Play starts, a bool or trigger set true, or the
+	// default clip when its object turns active; at its end, on the simulated clock, it sends the clip's end event to
+	// its object, as an animation event does. Play of another state, Stop or an inactive object cancels it.
+	public class Animator : Behaviour, IActivation
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		readonly Dictionary<string, (float length, string endEvent)> clips = new Dictionary<string, (float, string)>();
+		string defaultClip, endEvent;
+		float endsAt;
 		public bool isInitialized => isActiveAndEnabled;
-		public void Play(string stateName, int layer, float normalizedTime) { }
-		public void Stop() { }
-		public void SetBool(string name, bool value) => parameters[name] = value;
+		public void Play(string stateName, int layer, float normalizedTime) { Stop(); Enter(stateName); }
+		public void Stop() => endEvent = null;
+		public void SetBool(string name, bool value) { parameters[name] = value; if (value) Enter(name); }
 		public void SetInteger(string name, int value) => parameters[name] = value;
 		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-		public void SetTrigger(string name) => parameters[name] = true;
+		public void SetTrigger(string name) { parameters[name] = true; Enter(name); }
+
+		// Not Unity API: the scene's clip, by the state, bool or trigger that plays it.
+		public void AddClip(string name, float length, string endEvent, bool isDefault = false)
+		{
+			clips[name] = (length, endEvent);
+			if (isDefault) defaultClip = name;
+		}
+
+		void IActivation.Activated(bool on) { Stop(); if (on && defaultClip != null) Enter(defaultClip); }
+
+		void Enter(string name)
+		{
+			if (!clips.TryGetValue(name, out var clip)) return;
+			(endsAt, endEvent) = (Time.time + clip.length, clip.endEvent);
+			World.animators.Add(this);
+		}
+
+		// Each frame, for the animators that were given a clip: sends the end event once it is due; true when none plays.
+		internal bool Ended()
+		{
+			if (endEvent != null && Alive(this) && isActiveAndEnabled && Time.time >= endsAt)
+			{
+				string e = endEvent;
+				endEvent = null;
+				gameObject.SendMessage(e);
+			}
+			return endEvent == null || !Alive(this);
+		}
 	}
 
 	// Nothing is heard, and nothing asks whether it plays.

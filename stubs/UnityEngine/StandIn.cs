@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in World.objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-			World.objects.Clear(); World.coroutines.Clear(); World.invokes.Clear(); World.doomed.Clear(); World.held.Clear();
+			World.objects.Clear(); World.coroutines.Clear(); World.invokes.Clear(); World.doomed.Clear(); World.held.Clear(); World.animators.Clear();
 			World.holdDepth = 0; World.frame = 0;
 			SceneManager.Reset();
 			Resources.cache.Clear();
@@ -94,6 +94,7 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
 		internal static readonly List<Component> held = new List<Component>();
+		internal static readonly HashSet<Animator> animators = new HashSet<Animator>();
 		internal static int holdDepth, frame;
 		internal static int TargetScene => SceneManager.buildTarget ?? SceneManager.activeHandle;
 
@@ -342,6 +343,7 @@ namespace UnityEngine
 				if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
 				if (Object.Alive(i.owner)) Call(i.owner, FindMethod(i.owner.GetType(), i.name, false), null);
 			}
+			foreach (var a in animators.ToList()) if (a.Ended()) animators.Remove(a);
 			foreach (var mb in live) if (mb.started && mb.isActiveAndEnabled && Object.Alive(mb)) Send(mb, "LateUpdate", null, false);
 			Physics.Step();
 			foreach (var c in coroutines.Where(c => c.waitingFor is WaitForEndOfFrame).ToList()) if (!c.done) Step(c);
