@@ -33,7 +33,7 @@ namespace Host
 
 		public static void Start(Options o)
 		{
-			StandIn.PrefsFolder = o.PrefsFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".runner-prefs");
+			StandIn.PrefsFolder = o.PrefsFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify), ".runner-prefs");
 			StandIn.PersistentDataPath = StandIn.PrefsFolder;
 			if (o.DataPath != null)
 				StandIn.DataPath = o.DataPath;
