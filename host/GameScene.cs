@@ -59,6 +59,7 @@ namespace Host
 			Add<AchievementManager>("AchievementManager");
 			Add<DayInGame>("DayInGame");
 			var push = Add<LocalPush>("LocalPush");
+			StandIn.LeaveEmpty(push, "mainWin"); // the reminder window, set when it opens
 
 			// GameManager starts after Storage, BonusShop and the store, and before the spawner and the GUI.
 			var gm = Add<GameManager>("GameManager");

@@ -75,10 +75,11 @@ public class AndroidBackButton : MonoBehaviour {
 	}
 
 	public void RemoveFromEscapeList (MonoBehaviour go) {//Убрать окно из списка
-		// The index moves past a removal, so one of two adjacent duplicates can be left behind.
+		// The index steps back after a removal, so adjacent duplicates all go.
 		for(int a=0; a < objList.Count; a++) {
 			if (objList [a] == go) {
 				objList.RemoveAt (a);
+				a--;
 			}
 		}
 

@@ -217,7 +217,7 @@ public class AudioManager : MonoBehaviour
 	{
 		for(int i = arr.Length - 1; i > 0; i--)
 		{
-			int r = Random.Range(0, i);
+			int r = Random.Range(0, i + 1);
 			T tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;

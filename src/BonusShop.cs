@@ -395,9 +395,9 @@ public class BonusShop : MonoBehaviour
 
     void CheckExpiredTime(int pos)
     {
-        // addedDate must hold a number. An empty string, as after ResetBonus or expiry, makes
-        // Convert.ToInt64 throw.
-        DateTime addedTime = System.DateTime.FromBinary(Convert.ToInt64(bonus[pos].addedDate));
+        // An empty addedDate, as after ResetBonus or expiry, reads as the binary of DateTime 0, so
+        // the bonus is found expired.
+        DateTime addedTime = System.DateTime.FromBinary(string.IsNullOrEmpty(bonus[pos].addedDate) ? 0 : Convert.ToInt64(bonus[pos].addedDate));
 
         if (CheckTimer.current.IfTimeLeft(addedTime, bonus[pos].duration))
         {
@@ -410,8 +410,8 @@ public class BonusShop : MonoBehaviour
         {
             TimeSpan timeLeft = CheckTimer.current.GetTimeLeft(addedTime, bonus[pos].duration);
             bonus[pos].purchased = true;
-            // Hours drops whole days: 26h5m shows "2H 5M".
-            bonus[pos].timeLeft = bonus[pos].timeLeftText + " " + timeLeft.Hours.ToString() + "H" + " " + timeLeft.Minutes.ToString() + "M";
+            // Whole hours, days included: 26h5m shows "26H 5M".
+            bonus[pos].timeLeft = bonus[pos].timeLeftText + " " + ((int)timeLeft.TotalHours).ToString() + "H" + " " + timeLeft.Minutes.ToString() + "M";
         }
 
 

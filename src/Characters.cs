@@ -352,8 +352,9 @@ public class Characters : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns to the character chosen before the rent. lastSelectedChar then points at the lent
-	/// one, so ifSelectedNewCharacter reports a change.
+	/// Returns to the character chosen before the rent, when one was running. lastSelectedChar then
+	/// points at the lent one, so ifSelectedNewCharacter reports a change. An offer alone is only
+	/// cleared.
 	/// </summary>
 	public void UnRentCharacter(){
 
@@ -361,6 +362,7 @@ public class Characters : MonoBehaviour {
 			return;
 		}
 
+		bool wasRented = characters[currentRent].rented;
 		characters[currentRent].rented = false;
 
 		for (int i = 0; i < charactersForRent.Count; i++) {
@@ -370,8 +372,10 @@ public class Characters : MonoBehaviour {
 			}
 		}
 
-		currentCharacter = lastSelectedChar;
-		lastSelectedChar = currentRent;
+		if (wasRented) {
+			currentCharacter = lastSelectedChar;
+			lastSelectedChar = currentRent;
+		}
 
 		currentRent = -1;
 

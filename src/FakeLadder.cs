@@ -118,9 +118,8 @@ public class FakeLadder : MonoBehaviour {
 
 	public static void ShuffleArray<T>(T[] arr) {
 		for (int i = arr.Length - 1; i > 0; i--) {
-			// Int Random.Range excludes i, so r runs 0 to i-1 and every element is swapped with an
-			// earlier one.
-			int r = UnityEngine.Random.Range(0, i);
+			// Int Random.Range excludes its upper bound, so r runs 0 to i and an element may stay.
+			int r = UnityEngine.Random.Range(0, i + 1);
 			T tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;

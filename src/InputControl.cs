@@ -99,6 +99,7 @@ public class InputControl : MonoBehaviour {
 				}
 				break;
 				case TouchPhase.Ended :
+				case TouchPhase.Canceled :
 				pressed = false;
 				break;
 

@@ -309,7 +309,7 @@ public class LanguageManager : MonoBehaviour {
 		eventText[2,1] = string.Empty ;
 		eventText[2,2] = "Free gift";
 
-		eventText[3,0] = "Next daily reward\nafter" ;
+		eventText[3,0] = "Next daily reward\nafter " ;
 		eventText[3,1] = string.Empty ;
 		eventText[3,2] = "Get daily reward";
 

@@ -63,10 +63,9 @@ public class LevelProgressBar : MonoBehaviour {
 		// gives 50, which then becomes a scale of 0.5.
 		float f = playerPos / step;
 		
-		// The check runs before the new value is written, so the last update can push the scale
-		// above 1, and a player moving backwards can shrink the bar.
+		// The scale stops at 1, which ends the polling; a player moving backwards can shrink the bar.
 		if (currentScaleVal.x < 1) {
-		currentScaleVal.x = f/100;
+		currentScaleVal.x = Mathf.Min(f/100, 1);
 		bar.localScale = currentScaleVal;
 		}else{
 			CancelInvoke();

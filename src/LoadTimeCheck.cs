@@ -33,7 +33,7 @@ public class LoadTimeCheck : MonoBehaviour {
     public void PrintTimeFromStart(string ev)
     {
         // Each call appends one line of real seconds since startup, unaffected by time scale.
-        gText.text += "\nrealstartup: " + Time.realtimeSinceStartup;
+        gText.text += "\n" + ev + " realstartup: " + Time.realtimeSinceStartup;
     }
 
 	// Update is called once per frame

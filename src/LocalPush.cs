@@ -115,12 +115,12 @@ public class LocalPush : MonoBehaviour
             Debug.Log("ScheduleNotification Dont Allow ");
             return;
         }
-        // Before the player answers, each call opens another prompt, and the scheduling coroutine
+        // Before the player answers, the first call opens the prompt, and each scheduling coroutine
         // waits until the player accepts.
-        if(showReminder == 0)
+        if(showReminder == 0 && mainWin == null)
             ShowReminderWindow();
 
-        // Only the latest coroutine is kept, so Disable and Later stop just that one.
+        // Disable and Later stop every waiting coroutine.
         coroutine = StartCoroutine(SetNotify(id));
     }
 
@@ -306,9 +306,8 @@ public class LocalPush : MonoBehaviour
     }
     public void DisableNotification()
     {
-        // Stopping the waiting coroutine means this notification is never scheduled. Needs
-        // ScheduleNotification to have run first, or coroutine is null.
-        StopCoroutine(coroutine);
+        // Stopping the waiting coroutines means these notifications are never scheduled.
+        StopAllCoroutines();
         allowScheduleNotification = 1;
         showReminder = 1;
         PlayerPrefs.SetInt("allowScheduleNotification", allowScheduleNotification);
@@ -318,9 +317,9 @@ public class LocalPush : MonoBehaviour
     }
     public void LaterNotification()
     {
-        // Drops this request but leaves showReminder at 0, so the next request shows the prompt
-        // again.
-        StopCoroutine(coroutine);
+        // Drops the waiting requests but leaves showReminder at 0, so the next request shows the
+        // prompt again.
+        StopAllCoroutines();
         DestroyMainWin();
     }
     void ShowReminderWindow()

@@ -4,6 +4,7 @@ using UnityEngine;
 using System.Xml;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using UnityEngine.SceneManagement;
 
 public class SectipnSetup : MonoBehaviour
@@ -176,7 +177,7 @@ public class SectipnSetup : MonoBehaviour
 
         int sizeSec = Mathf.FloorToInt(zEnd - zStart);
         sizeSec = sizeSec / sizeOfSpawnSection;
-        sizeSec = 12;
+        sizeSec = Mathf.Max(sizeSec, 12);
         Debug.Log("sizeSec " + sizeSec);
         int sizeElements = editsetupSection[0].bgElements.Count + editsetupSection[0].editEnemy.Count;
         Debug.Log("sizeElements " + sizeElements);
@@ -189,7 +190,7 @@ public class SectipnSetup : MonoBehaviour
             StartSections sSection = new StartSections();
             sSection.pos.x = 0;
             sSection.pos.y = 0;
-            sSection.pos.z = zStart + i * sizeOfSpawnSection;
+            sSection.pos.z = i * sizeOfSpawnSection;
             sSection.range.x = sSection.pos.z - 1;
             sSection.range.y = sSection.pos.z + 1;
             startSecObjList.Add(sSection);
@@ -312,17 +313,17 @@ public class SectipnSetup : MonoBehaviour
                 spriteField.SetAttributeNode(elementAtt);
                 elementAtt = doc.CreateAttribute("sprite"); elementAtt.Value = startSecObjList[i].bgElements[j].sprite.ToString();
                 spriteField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("x"); elementAtt.Value = startSecObjList[i].bgElements[j].offset.x.ToString();
+                elementAtt = doc.CreateAttribute("x"); elementAtt.Value = startSecObjList[i].bgElements[j].offset.x.ToString(CultureInfo.InvariantCulture);
                 spriteField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("y"); elementAtt.Value = startSecObjList[i].bgElements[j].offset.y.ToString();
+                elementAtt = doc.CreateAttribute("y"); elementAtt.Value = startSecObjList[i].bgElements[j].offset.y.ToString(CultureInfo.InvariantCulture);
                 spriteField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("z"); elementAtt.Value = startSecObjList[i].bgElements[j].offset.z.ToString();
+                elementAtt = doc.CreateAttribute("z"); elementAtt.Value = startSecObjList[i].bgElements[j].offset.z.ToString(CultureInfo.InvariantCulture);
                 spriteField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("wx"); elementAtt.Value = startSecObjList[i].bgElements[j].rotation.x.ToString();
+                elementAtt = doc.CreateAttribute("wx"); elementAtt.Value = startSecObjList[i].bgElements[j].rotation.x.ToString(CultureInfo.InvariantCulture);
                 spriteField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("wy"); elementAtt.Value = startSecObjList[i].bgElements[j].rotation.y.ToString();
+                elementAtt = doc.CreateAttribute("wy"); elementAtt.Value = startSecObjList[i].bgElements[j].rotation.y.ToString(CultureInfo.InvariantCulture);
                 spriteField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("wz"); elementAtt.Value = startSecObjList[i].bgElements[j].rotation.z.ToString();
+                elementAtt = doc.CreateAttribute("wz"); elementAtt.Value = startSecObjList[i].bgElements[j].rotation.z.ToString(CultureInfo.InvariantCulture);
                 spriteField.SetAttributeNode(elementAtt);
             }
 
@@ -340,21 +341,21 @@ public class SectipnSetup : MonoBehaviour
                 enemyField.SetAttributeNode(elementAtt);
                 elementAtt = doc.CreateAttribute("sprite"); elementAtt.Value = startSecObjList[i].editEnemy[j].sprite.ToString();
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("x"); elementAtt.Value = startSecObjList[i].editEnemy[j].offset.x.ToString();
+                elementAtt = doc.CreateAttribute("x"); elementAtt.Value = startSecObjList[i].editEnemy[j].offset.x.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("y"); elementAtt.Value = startSecObjList[i].editEnemy[j].offset.y.ToString();
+                elementAtt = doc.CreateAttribute("y"); elementAtt.Value = startSecObjList[i].editEnemy[j].offset.y.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("z"); elementAtt.Value = startSecObjList[i].editEnemy[j].offset.z.ToString();
+                elementAtt = doc.CreateAttribute("z"); elementAtt.Value = startSecObjList[i].editEnemy[j].offset.z.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("wx"); elementAtt.Value = startSecObjList[i].editEnemy[j].rotation.x.ToString();
+                elementAtt = doc.CreateAttribute("wx"); elementAtt.Value = startSecObjList[i].editEnemy[j].rotation.x.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("wy"); elementAtt.Value = startSecObjList[i].editEnemy[j].rotation.y.ToString();
+                elementAtt = doc.CreateAttribute("wy"); elementAtt.Value = startSecObjList[i].editEnemy[j].rotation.y.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("wz"); elementAtt.Value = startSecObjList[i].editEnemy[j].rotation.z.ToString();
+                elementAtt = doc.CreateAttribute("wz"); elementAtt.Value = startSecObjList[i].editEnemy[j].rotation.z.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("time"); elementAtt.Value = startSecObjList[i].editEnemy[j].time.ToString();
+                elementAtt = doc.CreateAttribute("time"); elementAtt.Value = startSecObjList[i].editEnemy[j].time.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
-                elementAtt = doc.CreateAttribute("speed"); elementAtt.Value = startSecObjList[i].editEnemy[j].speed.ToString();
+                elementAtt = doc.CreateAttribute("speed"); elementAtt.Value = startSecObjList[i].editEnemy[j].speed.ToString(CultureInfo.InvariantCulture);
                 enemyField.SetAttributeNode(elementAtt);
             }         
         }

@@ -412,6 +412,8 @@ public class Shop : MonoBehaviour {
 						// LoadGame 4 returns to the Continue flow, 5 to LevelComplete and 0 to
 						// everything else, the same mapping Back uses.
 						GameManager.current.LoadGame (4);
+					} else if (GameManager.current.GetLastGameMenu () == GameManager.GameMenu.LevelComplete) {
+						GameManager.current.LoadGame (5);
 					} else {
 
 						GameManager.current.LoadGame (0);

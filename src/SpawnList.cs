@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -390,15 +391,14 @@ public class SpawnList : MonoBehaviour
                     string yyr = (sec.Attributes["wy"].Value);
                     string zzr = (sec.Attributes["wz"].Value);
 
-                    // float.Parse uses the current culture, so the decimal separator in the files
-                    // must match the device's.
-                    x = float.Parse(xx);
-                    y = float.Parse(yy);
-                    z = float.Parse(zz);
+                    // The files write a dot as the decimal separator on every device.
+                    x = float.Parse(xx, CultureInfo.InvariantCulture);
+                    y = float.Parse(yy, CultureInfo.InvariantCulture);
+                    z = float.Parse(zz, CultureInfo.InvariantCulture);
 
-                    float rotx = float.Parse(xxr);
-                    float roty = float.Parse(yyr);
-                    float rotz = float.Parse(zzr);
+                    float rotx = float.Parse(xxr, CultureInfo.InvariantCulture);
+                    float roty = float.Parse(yyr, CultureInfo.InvariantCulture);
+                    float rotz = float.Parse(zzr, CultureInfo.InvariantCulture);
 
                     el.rotation.x = rotx;
                     el.rotation.y = roty;
@@ -425,18 +425,18 @@ public class SpawnList : MonoBehaviour
                     string xxr = (sec.Attributes["wx"].Value);
                     string yyr = (sec.Attributes["wy"].Value);
                     string zzr = (sec.Attributes["wz"].Value);
-                    x = float.Parse(xx);
-                    y = float.Parse(yy);
-                    z = float.Parse(zz);
-                    float rotx = float.Parse(xxr);
-                    float roty = float.Parse(yyr);
-                    float rotz = float.Parse(zzr);
+                    x = float.Parse(xx, CultureInfo.InvariantCulture);
+                    y = float.Parse(yy, CultureInfo.InvariantCulture);
+                    z = float.Parse(zz, CultureInfo.InvariantCulture);
+                    float rotx = float.Parse(xxr, CultureInfo.InvariantCulture);
+                    float roty = float.Parse(yyr, CultureInfo.InvariantCulture);
+                    float rotz = float.Parse(zzr, CultureInfo.InvariantCulture);
                     el.offset = GetVector3(x, y, z);
                     el.rotation.x = rotx;
                     el.rotation.y = roty;
                     el.rotation.z = rotz;
-                    el.time = float.Parse(sec.Attributes["time"].Value);
-                    el.speed = float.Parse(sec.Attributes["speed"].Value);
+                    el.time = float.Parse(sec.Attributes["time"].Value, CultureInfo.InvariantCulture);
+                    el.speed = float.Parse(sec.Attributes["speed"].Value, CultureInfo.InvariantCulture);
                     setupSection.enemy.Add(el);
                 }
 
@@ -500,13 +500,13 @@ public class SpawnList : MonoBehaviour
                 string yyr = (sec.Attributes["wy"].Value);
                 string zzr = (sec.Attributes["wz"].Value);
 
-                x = float.Parse(xx);
-                y = float.Parse(yy);
-                z = float.Parse(zz);
+                x = float.Parse(xx, CultureInfo.InvariantCulture);
+                y = float.Parse(yy, CultureInfo.InvariantCulture);
+                z = float.Parse(zz, CultureInfo.InvariantCulture);
 
-                float rotx = float.Parse(xxr);
-                float roty = float.Parse(yyr);
-                float rotz = float.Parse(zzr);
+                float rotx = float.Parse(xxr, CultureInfo.InvariantCulture);
+                float roty = float.Parse(yyr, CultureInfo.InvariantCulture);
+                float rotz = float.Parse(zzr, CultureInfo.InvariantCulture);
 
                 el.rotation.x = rotx;
                 el.rotation.y = roty;
@@ -533,18 +533,18 @@ public class SpawnList : MonoBehaviour
                 string xxr = (sec.Attributes["wx"].Value);
                 string yyr = (sec.Attributes["wy"].Value);
                 string zzr = (sec.Attributes["wz"].Value);
-                x = float.Parse(xx);
-                y = float.Parse(yy);
-                z = float.Parse(zz);
-                float rotx = float.Parse(xxr);
-                float roty = float.Parse(yyr);
-                float rotz = float.Parse(zzr);
+                x = float.Parse(xx, CultureInfo.InvariantCulture);
+                y = float.Parse(yy, CultureInfo.InvariantCulture);
+                z = float.Parse(zz, CultureInfo.InvariantCulture);
+                float rotx = float.Parse(xxr, CultureInfo.InvariantCulture);
+                float roty = float.Parse(yyr, CultureInfo.InvariantCulture);
+                float rotz = float.Parse(zzr, CultureInfo.InvariantCulture);
                 el.offset = GetVector3(x, y, z);
                 el.rotation.x = rotx;
                 el.rotation.y = roty;
                 el.rotation.z = rotz;
-                el.time = float.Parse(sec.Attributes["time"].Value);
-                el.speed = float.Parse(sec.Attributes["speed"].Value);
+                el.time = float.Parse(sec.Attributes["time"].Value, CultureInfo.InvariantCulture);
+                el.speed = float.Parse(sec.Attributes["speed"].Value, CultureInfo.InvariantCulture);
                 setupSection.enemy.Add(el);
             }
 

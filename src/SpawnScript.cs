@@ -166,6 +166,9 @@ public class SpawnScript : MonoBehaviour {
             currentSetup.section = 0;
             trackOrderSectionPos = 0;
             ShuffleArray<int>(ladderSections);
+            // The lap starts at the shuffled ladder's head, with that section's size.
+            currentSetup.section = ladderSections[trackOrderSectionPos];
+            sectorsSize = SpawnList.current.GetSectorsSize(currentSetup);
         }
 
         spawnPosition += spawnRange;
@@ -216,9 +219,9 @@ public class SpawnScript : MonoBehaviour {
     {
         for (int i = arr.Length - 1; i > 0; i--)
         {
-            // The integer Random.Range excludes its upper bound, so v is always below i and every
-            // pass swaps with an earlier slot.
-            int v = UnityEngine.Random.Range(0, i);
+            // The integer Random.Range excludes its upper bound, so v runs 0 to i and an item may
+            // stay where it is.
+            int v = UnityEngine.Random.Range(0, i + 1);
             T q = arr[i];
             arr[i] = arr[v];
             arr[v] = q;

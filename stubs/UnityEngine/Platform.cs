@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{

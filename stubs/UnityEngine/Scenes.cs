@@ -21,6 +21,8 @@ namespace UnityEngine
 	internal static class Filler
 	{
 		internal static void Fill(Component c, int depth) => FillFields(c, c, depth, 0);
+		// Fields that the scene leaves empty on purpose: the scripts set them at run time.
+		internal static readonly HashSet<(object, string)> leftEmpty = new HashSet<(object, string)>();
 
 		static IEnumerable<FieldInfo> Serialized(Type type)
 		{
@@ -41,6 +43,7 @@ namespace UnityEngine
 			{
 				Type t = f.FieldType;
 				object v = f.GetValue(target);
+				if (leftEmpty.Contains((target, f.Name))) continue;
 				if (v == null || (v is Object o && !Object.Alive(o) && typeof(Object).IsAssignableFrom(t)))
 				{
 					v = Make(t, f.Name, owner, depth);

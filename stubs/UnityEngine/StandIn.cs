@@ -45,6 +45,7 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) => SceneManager.registry[name] = build;
 		public static void LoadSceneNow(string name) => SceneManager.Load(name, LoadSceneMode.Single);
+		public static void LeaveEmpty(Component c, string field) => Filler.leftEmpty.Add((c, field));
 		public static IEnumerable<GameObject> AllObjects => World.AllObjects();
 
 		public static void Frame() => World.Frame();
