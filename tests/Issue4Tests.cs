@@ -92,6 +92,22 @@ public class Issue4Tests : GameTest
 	}
 
 	[Fact]
+	public void PastTheLastLevelEachLapStartsAtTheShuffledLaddersHead()
+	{
+		Play();
+		var s = SpawnScript.current;
+		GameManager.current.currentLevel = GameManager.current.maxLevels + 1;
+		s.Reset(); // lays 30 sectors
+		int sectors = SpawnList.current.levelGlobal[0].sections.Sum(x => x.size);
+		for (int lap = 0; lap < 3; lap++)
+		{
+			for (int i = lap == 0 ? 30 : 0; i < sectors; i++)
+				s.Spawn();
+			Assert.Equal((0, s.ladderSections[0], 0), (s.currentSetup.level, s.currentSetup.section, s.currentSetup.sector));
+		}
+	}
+
+	[Fact]
 	public void ObjectPoolMapsTypeToListAndSpriteToSlot()
 	{
 		Assert.Equal("Zombie(Clone)", Spawn(1, 0, 5).name);

@@ -55,6 +55,16 @@ public class Issue6Tests : GameTest
 	}
 
 	[Fact]
+	public void AnOwnedCharacterPickedInTheShopThatTooFewCoinsOpenedGoesBackToTheSaveOffer()
+	{
+		Restart(new Options { Engagement = new() { ["checkpointFrequency"] = 1 } });
+		Play();
+		Assert.Contains("SaveProgress/Pay", NextOffer(14));
+		Assert.Contains("Name: Runner 1", Run("call GuiManager.SaveProgressPayButton", "call Example3DObjects.SetCurrentValue 0", "wait 1", "show ShopGUI/Name"));
+		Assert.Contains("SaveProgress/Pay", Run("call Shop.Play", "show SaveProgress/"));
+	}
+
+	[Fact]
 	public void SkipLevelTakesAHundredCoinsOrOpensTheShop()
 	{
 		Play();

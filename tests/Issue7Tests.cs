@@ -127,6 +127,17 @@ public class Issue7ShopTests : GameTest
 	}
 
 	[Fact]
+	public void BuyingWhileARentIsOnlyOfferedKeepsTheSelectedCharacter()
+	{
+		var c = Characters.current;
+		c.PurchaceChar(3);
+		c.SelectChar(3);
+		c.CalculateRentAvalible();
+		c.PurchaceChar(5);
+		Assert.Equal(3, c.GetCurrentChar());
+	}
+
+	[Fact]
 	public void TheSavedQueueDropsOwnedCharactersAndRemoveFromArrayTakesTheFirstMatch()
 	{
 		PlayerPrefsX.SetStringArray("prizeMachineListString", new[] { "c0", "c3", "b3", "c3" });
@@ -151,5 +162,6 @@ public class Issue7ShopTests : GameTest
 		b.bonus[3].addedDate = DateTime.Now.AddMinutes(-61).ToBinary().ToString();
 		b.CheckActiveBonus();
 		Assert.Null(b.GetActiveBonus());
+		Assert.Equal("", b.GetTimeLeft(3)); // its date was cleared
 	}
 }

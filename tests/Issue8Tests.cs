@@ -110,6 +110,21 @@ public class Issue8Tests : GameTest
 	}
 
 	[Fact]
+	public void TwoRequestsOpenOneReminderAndLaterDropsBoth()
+	{
+		Run("wait 1", "tap", "wait 1");
+		Claim(0);
+		Claim(1);
+		Assert.Single(Run("show Reminder").Split('\n'), l => l.EndsWith("Reminder(Clone)/Yes"));
+		Run("call LocalPushWindow.LaterButton");
+		Assert.DoesNotContain("Reminder(Clone)", Run("show Reminder"));
+		LocalPush.current.ScheduleNotification("DailyReward");
+		string set = Run("call LocalPushWindow.YesButton");
+		Assert.Contains("DailyReward", set);
+		Assert.DoesNotContain("FreeGift", set);
+	}
+
+	[Fact]
 	public void ANewGiftCancelsItsOldIdsKeptAcrossARestartBeforeScheduling()
 	{
 		Run("wait 1", "tap", "wait 1");
