@@ -1,6 +1,6 @@
 using Xunit;
 
-public class Issue3StartTests : GameTest
+public class StartTests : GameTest
 {
 	[Fact]
 	public void TheIntroGivesWayToTheMainMenuOnATap()

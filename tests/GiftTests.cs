@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The free gift, the daily reward and the local notifications.</summary>
-public class Issue8Tests : GameTest
+public class GiftTests : GameTest
 {
 	static GameManager Gm => GameManager.current;
 	static LanguageManager Lang => LanguageManager.current;

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The level exporter, SectipnSetup, on the host's example editor scene.</summary>
-public class Issue14Tests : GameTest
+public class ExporterTests : GameTest
 {
 	string data => prefs + "-data";
 

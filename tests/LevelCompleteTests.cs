@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Level complete and the checkpoint, skip level, the tutorial.</summary>
-public class Issue6Tests : GameTest
+public class LevelCompleteTests : GameTest
 {
 	static GameManager Gm => GameManager.current;
 	static string[] Window => SpawnList.current.levelGlobal.Select(l => l.type).ToArray();

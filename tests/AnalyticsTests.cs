@@ -6,8 +6,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 13: analytics events, the onGameStart engagement, attribution and the days in game.</summary>
-public class Issue13AnalyticsTests : GameTest
+/// <summary>Analytics events, the onGameStart engagement, attribution and the days in game.</summary>
+public class AnalyticsTests : GameTest
 {
 	static Options Engaged(Dictionary<string, object> answer) => new Options { Engagement = answer,
 		ConversionData = "{\"af_status\":\"Non-organic\",\"media_source\":\"fb\",\"is_fb\":true}" };
@@ -15,7 +15,7 @@ public class Issue13AnalyticsTests : GameTest
 	static Dictionary<string, object> Answer(int frequency, string banner) =>
 		new Dictionary<string, object> { ["checkpointFrequency"] = frequency, ["bannerAdsFlag"] = banner };
 
-	public Issue13AnalyticsTests() : base(Engaged(Answer(3, "ENABLED"))) { }
+	public AnalyticsTests() : base(Engaged(Answer(3, "ENABLED"))) { }
 
 	static List<GameEvent> Recorded(string name) => DDNA.Instance.Events.Where(e => e.Name == name).ToList();
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The settings window, the rate-us prompt, share and the saved progress.</summary>
-public class Issue10Tests : GameTest
+public class SettingsTests : GameTest
 {
 	static GameManager Gm => GameManager.current;
 	static AdditionalWindow Window => GuiManager.current.additionalWindow;

@@ -3,7 +3,7 @@ using Xunit;
 using Menu = GameManager.GameMenu;
 
 /// <summary>Game over and continue, pause, the back key.</summary>
-public class Issue5Tests : GameTest
+public class GameOverTests : GameTest
 {
 	static GameManager Gm => GameManager.current;
 

@@ -4,10 +4,10 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 12: the language LanguageManager picks at the start and what then shows it.</summary>
-public class Issue12LanguageTests : GameTest
+/// <summary>The language LanguageManager picks at the start and what then shows it.</summary>
+public class LanguageTests : GameTest
 {
-	public Issue12LanguageTests() : base(new Options { Language = "Russian" }) { }
+	public LanguageTests() : base(new Options { Language = "Russian" }) { }
 
 	[Fact]
 	public void ARussianStartShowsRussianTexts()
@@ -43,9 +43,9 @@ public class Issue12LanguageTests : GameTest
 	}
 }
 
-public class Issue12OrientationTests : GameTest
+public class OrientationTests : GameTest
 {
-	public Issue12OrientationTests() : base(new Options { Engagement = new Dictionary<string, object> { ["bannerAdsFlag"] = "ENABLED" } }) { }
+	public OrientationTests() : base(new Options { Engagement = new Dictionary<string, object> { ["bannerAdsFlag"] = "ENABLED" } }) { }
 
 	[Fact]
 	public void ATurnEasesTheCameraOverTwoSecondsAndShowsTheBannerAgain()

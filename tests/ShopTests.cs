@@ -6,11 +6,11 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 // With banner ads on, so the shop sells remove-ads.
-public class Issue7ShopTests : GameTest
+public class ShopTests : GameTest
 {
 	static Options Ads() => new Options { Engagement = new Dictionary<string, object> { ["bannerAdsFlag"] = "ENABLED" } };
 
-	public Issue7ShopTests() : base(Ads()) => Run("wait 1", "tap", "wait 1");
+	public ShopTests() : base(Ads()) => Run("wait 1", "tap", "wait 1");
 
 	static string[] Queue() => PlayerPrefsX.GetStringArray("prizeMachineListString");
 

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 9: the offers panel, renting a character, the rewarded-video gift, banner ads.</summary>
-public class Issue9OfferTests : GameTest
+/// <summary>The offers panel, renting a character, the rewarded-video gift, banner ads.</summary>
+public class OfferTests : GameTest
 {
 	// After the first game over, a run more.
 	static readonly string[] Again = { "call GuiManager.RestartGame", "swipe right", "wait 9" };

@@ -3,8 +3,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 11: sign-in, the leaderboard, achievements and the in-run ladder strip.</summary>
-public class Issue11Tests : GameTest
+/// <summary>Sign-in, the leaderboard, achievements and the in-run ladder strip.</summary>
+public class LeaderboardTests : GameTest
 {
 	static readonly string[] IntoARun = { "wait 1", "tap", "wait 1", "call GuiManager.RestartGame", "wait 2" };
 	// After IntoARun: a swipe into level 1's barrier, and no to the continue offer.

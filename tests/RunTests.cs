@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>A run on the level data, and the rules it rests on.</summary>
-public class Issue4Tests : GameTest
+public class RunTests : GameTest
 {
 	static Transform Player => PlayerController.current.transform;
 
