@@ -25,7 +25,7 @@ namespace Host
 	}
 
 	/// <summary>
-	/// The engine's part: starts the game from its first scene and runs the typed commands of DESIGN.md.
+	/// The engine's part: starts the game from its first scene and runs the typed commands the README lists.
 	/// </summary>
 	public static class Game
 	{

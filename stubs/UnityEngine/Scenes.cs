@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal void Finish() { progress = 1; isDone = true; }
 	}
 
-	// Fills what a scene or prefab leaves unset, as the engine's loader does (see the stand-in contract).
+	// Fills what a scene or prefab leaves unset, as the engine's loader does.
 	internal static class Filler
 	{
 		internal static void Fill(Component c, int depth) => FillFields(c, c, depth, 0);
