@@ -65,14 +65,14 @@ public class BonusShop : MonoBehaviour
     /// </summary>
     public void GroupResize(int Size, ref BonusObject[] Group)
     {
-        BonusObject[] old = new BonusObject[Size];
+        BonusObject[] resized = new BonusObject[Size];
 
         for (int i = 0; i < Mathf.Min(Size, Group.Length); i++)
         {
-            old[i] = Group[i];
+            resized[i] = Group[i];
         }
 
-        Group = old;
+        Group = resized;
     }
 
     void Start()
