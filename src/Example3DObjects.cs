@@ -38,8 +38,8 @@ public class Example3DObjects : MonoBehaviour {
 		return currentValue;
 	}
 
-	public void ControlEnable(bool flag) {
-		control = flag;
+	public void ControlEnable(bool enable) {
+		control = enable;
 		pressed = false;
 	}
 
