@@ -358,9 +358,9 @@ public class GuiManager : MonoBehaviour {
 		}
 	}
 	
-	public void OffLife(int num){
-		// num must be a valid index into life.
-		life[num].SetActive(false);
+	public void OffLife(int lifeIndex){
+		// lifeIndex must be a valid index into life.
+		life[lifeIndex].SetActive(false);
 	}
 
 	public void ResetLife(){
@@ -781,10 +781,10 @@ public class GuiManager : MonoBehaviour {
 					return 2;
 			}
 
-			int tmpFreq = GameManager.current.currentLevel;
+			int level = GameManager.current.currentLevel;
 			// A frequency of 2 makes even levels free and odd levels paid.
 			if(DeltaDNAManager.checkpointFrequency == 2){
-				if(tmpFreq % DeltaDNAManager.checkpointFrequency == 0)
+				if(level % DeltaDNAManager.checkpointFrequency == 0)
 					return 0;
 				else{
 					if(videoAvailable)
@@ -798,7 +798,7 @@ public class GuiManager : MonoBehaviour {
 			// example, with 3, levels 1, 4 and 7 are paid and the rest are free. A negative
 			// frequency falls through to a free save.
 			if(DeltaDNAManager.checkpointFrequency > 1){
-				if(tmpFreq % DeltaDNAManager.checkpointFrequency == 1){
+				if(level % DeltaDNAManager.checkpointFrequency == 1){
 					if(videoAvailable)
 						return 1;
 					else
@@ -883,25 +883,25 @@ public class GuiManager : MonoBehaviour {
 	}
 			
 	public void SwitchSound(int val){
-		bool flag = true;
+		bool soundOn = true;
 		// s is set only for val 0 (music) and 1 (sound effects).
 		SwitchebleSpriteButtons s = null;
 		switch(val){
 			case 0:
 				MusicManager.current.SwitchSound();
-				flag = MusicManager.current.SoundOn();
+				soundOn = MusicManager.current.SoundOn();
 				s = additionalWindow.music;
 				break;
 			case 1:
 				AudioManager.current.SwitchSound();
-				flag = AudioManager.current.SoundOn();
+				soundOn = AudioManager.current.SoundOn();
 				s = additionalWindow.sound;
 				break;
 		}
 		
 		// SpriteState is a struct, so the shared field is filled in and then copied into the
 		// button. The normal and pressed sprites always match the current on or off state.
-		if(!flag){
+		if(!soundOn){
 			s._button.GetComponent<Image>().sprite = s.soundOffNormal;
 			spriteState.pressedSprite = s.soundOffPressed;
 			s._button.spriteState =	spriteState;
@@ -917,13 +917,13 @@ public class GuiManager : MonoBehaviour {
 	/// Sets the button to match the stored state once at start. It does not toggle anything.
 	/// </summary>
 	private void SetSwitchebleButtons(SwitchebleSpriteButtons but){
-		bool flag = true;
+		bool soundOn = true;
 		if(but == additionalWindow.music)
-			flag = MusicManager.current.SoundOn();
+			soundOn = MusicManager.current.SoundOn();
 		if(but == additionalWindow.sound)
-			flag = AudioManager.current.SoundOn();
+			soundOn = AudioManager.current.SoundOn();
 			
-		if(!flag){
+		if(!soundOn){
 			but._button.GetComponent<Image>().sprite = but.soundOffNormal;
 			spriteState.pressedSprite = but.soundOffPressed;
 			but._button.spriteState = spriteState;
