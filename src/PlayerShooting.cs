@@ -42,12 +42,12 @@ public class PlayerShooting : MonoBehaviour {
 	/// fireNow is false for a pickup during a rush: the weapon is taken, but it keeps to its rate
 	/// instead of firing at once.
 	/// </summary>
-	public void AddWeapon(int num, bool fireNow) {
-		if (num < 1 || num >= weapons.Length) {
+	public void AddWeapon(int weaponNumber, bool fireNow) {
+		if (weaponNumber < 1 || weaponNumber >= weapons.Length) {
 			return;
 		}
-		currentWeapon = num;
-		bullets = weapons[num].bullets;
+		currentWeapon = weaponNumber;
+		bullets = weapons[weaponNumber].bullets;
 		GuiManager.current.ActivateAmmoGui ();
 		GuiManager.current.SetAmmoText (bullets);
 		if (fireNow) {

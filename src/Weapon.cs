@@ -3,7 +3,7 @@ using UnityEngine;
 public class Weapon : MonoBehaviour 
 {
 	private Transform weapon;
-	private int num;
+	private int weaponNumber;
 	private float speed = 130f;
 	
 	private void Start()
@@ -11,7 +11,7 @@ public class Weapon : MonoBehaviour
 		weapon = gameObject.GetComponent<Transform>();
 		// The object's name must start with a digit, e.g. "3Gun" gives 3. Otherwise int.Parse
 		// throws.
-		num = int.Parse (gameObject.name.Substring (0, 1));
+		weaponNumber = int.Parse (gameObject.name.Substring (0, 1));
 	}
 
 	private void Update()
@@ -28,14 +28,14 @@ public class Weapon : MonoBehaviour
 		if (other.gameObject.CompareTag("Player"))
 		{
 			AudioManager.current.PlayWeapon();
-			PlayerShooting.current.AddWeapon (num, true);
+			PlayerShooting.current.AddWeapon (weaponNumber, true);
 			weapon.position = Vector3.zero;
 		}
 
 		if (other.gameObject.CompareTag("PlayerRush"))
 		{
 			AudioManager.current.PlayWeapon();
-			PlayerShooting.current.AddWeapon (num, false);
+			PlayerShooting.current.AddWeapon (weaponNumber, false);
 			weapon.position = Vector3.zero;
 		}
 	}
