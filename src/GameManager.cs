@@ -488,11 +488,11 @@ public class GameManager : MonoBehaviour {
 		if (IAPManager.current == null) {
 			return;
 		}
-		int val = Storage.GetMoneyBalance ();
-		int val1 = currentCoin - val;
+		int balance = Storage.GetMoneyBalance ();
+		int earned = currentCoin - balance;
 
-		if(val1 > 0) {
-			Storage.GiveMoney(val1);
+		if(earned > 0) {
+			Storage.GiveMoney(earned);
 		}
 	}
 
