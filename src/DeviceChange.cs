@@ -15,14 +15,14 @@ public class DeviceChange : MonoBehaviour {
     /// </summary>
     public static event Action<DeviceOrientation> OnOrientationChange {
         add {
-            to += value;
+            orientationHandlers += value;
         }
         remove {
-            to -= value;
+            orientationHandlers -= value;
         }
     }
 
-    private static Action<DeviceOrientation> to;
+    private static Action<DeviceOrientation> orientationHandlers;
     private static Vector2 resolution;
 
     /// <summary>
@@ -65,11 +65,11 @@ public class DeviceChange : MonoBehaviour {
                 // For example, 1080x1920 to 1920x1080 raises LandscapeLeft; a square size is
                 // stored but raises nothing.
                 if( resolution.x > resolution.y ) {
-                    if( to != null )
-                        to.Invoke( DeviceOrientation.LandscapeLeft );
+                    if( orientationHandlers != null )
+                        orientationHandlers.Invoke( DeviceOrientation.LandscapeLeft );
                 } else if( resolution.y > resolution.x ) {
-                    if( to != null )
-                        to.Invoke( DeviceOrientation.Portrait );
+                    if( orientationHandlers != null )
+                        orientationHandlers.Invoke( DeviceOrientation.Portrait );
                 }
             }
 
