@@ -285,15 +285,15 @@ public class SpawnList : MonoBehaviour
         xmlDoc.XmlResolver = null;
         xmlDoc.LoadXml(objData.text);
         XmlNodeList root = xmlDoc.GetElementsByTagName("Data");
-        XmlNode levelGlobal = root[0].SelectSingleNode("Game_");
-        int lvCount = Convert.ToInt32(levelGlobal.Attributes["count"].Value);
+        XmlNode level = root[0].SelectSingleNode("Game_");
+        int lvCount = Convert.ToInt32(level.Attributes["count"].Value);
 
         List<string> lvList = new List<string>();
 
         for (int xLevel = 0; xLevel < lvCount; xLevel++)
         {
-            levelGlobal = root[0].SelectSingleNode("Game_/Game_" + xLevel);
-            string lab = levelGlobal.Attributes["name"].Value;
+            level = root[0].SelectSingleNode("Game_/Game_" + xLevel);
+            string lab = level.Attributes["name"].Value;
             lvList.Add(lab);
         }
 

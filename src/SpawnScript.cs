@@ -232,11 +232,11 @@ public class SpawnScript : MonoBehaviour {
     {
         for (var i = 0; i < list.Count; ++i)
         {
-            var random = list[i];
+            var temp = list[i];
             // Here the range includes i, so an item may stay where it is.
             var randomIndex = UnityEngine.Random.Range(i, list.Count);
             list[i] = list[randomIndex];
-            list[randomIndex] = random;
+            list[randomIndex] = temp;
         }
     }
 
