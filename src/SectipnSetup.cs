@@ -260,13 +260,11 @@ public class SectipnSetup : MonoBehaviour
     }
     private Vector3 GetOffset(GameObject parent, GameObject child)
     {
-        Vector3 offset = child.transform.position - parent.transform.position;
-        return offset;
+        return child.transform.position - parent.transform.position;
     }
     private Vector3 GetRotation(GameObject parent, GameObject child)
     {
-        Vector3 offset = child.transform.rotation.eulerAngles;
-        return offset;
+        return child.transform.rotation.eulerAngles;
     }
     private void SaveData(string filepath)
     {
@@ -375,7 +373,6 @@ public class SectipnSetup : MonoBehaviour
 
     Vector3 GetVector3(float x, float y, float z)
     {
-        Vector3 vec = new Vector3(x, y, z);
-        return vec;
+        return new Vector3(x, y, z);
     }
 }

@@ -227,8 +227,7 @@ public class SpawnList : MonoBehaviour
 
         XmlNodeList root = xmlDoc.GetElementsByTagName("Data");
         XmlNode sec = root[0].SelectSingleNode("Game_");
-        int secSize = Convert.ToInt32(sec.Attributes["count"].Value);
-        return secSize;
+        return Convert.ToInt32(sec.Attributes["count"].Value);
     }
 
     /// <summary>
@@ -257,9 +256,7 @@ public class SpawnList : MonoBehaviour
 
     public int GetSectionsSize(int level)
     {
-        int size = levelGlobal[level].size;
-
-        return size;
+        return levelGlobal[level].size;
     }
 
     public int GetSectorsSize(CurrentSetup curentSetup)
@@ -557,7 +554,6 @@ public class SpawnList : MonoBehaviour
 
     Vector3 GetVector3(float x, float y, float z)
     {
-        Vector3 a = new Vector3(x, y, z);
-        return a;
+        return new Vector3(x, y, z);
     }
 }
