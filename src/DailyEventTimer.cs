@@ -11,7 +11,7 @@ public class DailyEventTimer : MonoBehaviour {
 	public Text _text;
 	string firstPartText;
 	string secondPartText = string.Empty;
-	private int num;
+	private int eventId;
 	private Vector3 oldPos;
 	private Vector2 oldSize;
 	void Start()
@@ -40,8 +40,8 @@ public class DailyEventTimer : MonoBehaviour {
 			break;
 		}
 		// The first character of the name must be a digit; it selects the eventText row.
-		num = Int32.Parse(this.gameObject.name.Substring(0,1));
-		firstPartText = LanguageManager.current.eventText[num,0];
+		eventId = Int32.Parse(this.gameObject.name.Substring(0,1));
+		firstPartText = LanguageManager.current.eventText[eventId,0];
 		oldPos = _text.GetComponent<RectTransform>().localPosition;
 		oldSize = _text.GetComponent<RectTransform>().sizeDelta;
 		CheckTimeToGo();
@@ -50,14 +50,14 @@ public class DailyEventTimer : MonoBehaviour {
 	public void Push()
 	{
 		AudioManager.current.PlayButton();
-		EventManager.current.ActivateEvent(num,0);
+		EventManager.current.ActivateEvent(eventId,0);
 	}
 	
 	void CheckTimeToGo()
 	{
 		if(CheckTimer.current.Check(GameManager.current.lastDailyGift, GlobalVariable.DailyRewardWaitTimer)){
 			
-			_text.text = LanguageManager.current.eventText[num,2];
+			_text.text = LanguageManager.current.eventText[eventId,2];
 			_text.GetComponent<RectTransform>().localPosition = oldPos;
 			_text.GetComponent<RectTransform>().sizeDelta = oldSize;
 		}

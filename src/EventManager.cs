@@ -318,15 +318,15 @@ public class EventManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the spawned instance for event id num if it is on screen. If it is absent, nothing
+    /// Destroys the spawned instance for eventId if it is on screen. If it is absent, nothing
     /// is destroyed, but UI selection is still reset.
     /// </summary>
-    void DestroyEvent(int num)
+    void DestroyEvent(int eventId)
     {
         int objectNumToDestroy = -1;
         for (int i = 0; i < eventListPriority2.Count; i++)
         {
-            if (eventListPriority2[i].eventElement == num)
+            if (eventListPriority2[i].eventElement == eventId)
             {
                 objectNumToDestroy = eventListPriority2[i].posInDestroyArray;
             }

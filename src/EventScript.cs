@@ -14,7 +14,7 @@ public class EventScript : MonoBehaviour
     string firstPartText;
     string secondPartText;
 
-    int num;
+    int eventId;
 
     void Start()
     {
@@ -49,9 +49,9 @@ public class EventScript : MonoBehaviour
         }
 
         // int.Parse throws if the name does not start with a digit.
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
-        firstPartText = LanguageManager.current.eventText[num, 0];
-        secondPartText = LanguageManager.current.eventText[num, 1];
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
+        firstPartText = LanguageManager.current.eventText[eventId, 0];
+        secondPartText = LanguageManager.current.eventText[eventId, 1];
         _text.font = LanguageManager.current.mainFont;
         _text.text = firstPartText + secondPartText;
     }
@@ -59,6 +59,6 @@ public class EventScript : MonoBehaviour
     public void Push()
     {
         AudioManager.current.PlayButton();
-        EventManager.current.ActivateEvent(num, 0);
+        EventManager.current.ActivateEvent(eventId, 0);
     }
 }

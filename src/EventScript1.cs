@@ -14,7 +14,7 @@ public class EventScript1 : MonoBehaviour
     string firstPartText;
     string secondPartText;
 
-    int num;
+    int eventId;
 
     void Start()
     {
@@ -47,15 +47,15 @@ public class EventScript1 : MonoBehaviour
         }
 
         goal = GlobalVariable.PrizeMachineCost;
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
-        firstPartText = LanguageManager.current.eventText[num, 0];
-        secondPartText = LanguageManager.current.eventText[num, 1];
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
+        firstPartText = LanguageManager.current.eventText[eventId, 0];
+        secondPartText = LanguageManager.current.eventText[eventId, 1];
         // For example, a cost of 500 and a balance of 320 gives 180, which is shown between the
         // two text parts.
         int value = goal - Storage.GetMoneyBalance();
         if (value <= 0)
         {
-            _text.text = LanguageManager.current.eventText[num, 2];
+            _text.text = LanguageManager.current.eventText[eventId, 2];
         }
         else
         {
@@ -68,6 +68,6 @@ public class EventScript1 : MonoBehaviour
     public void Push()
     {
         AudioManager.current.PlayButton();
-        EventManager.current.ActivateEvent(num, 0);
+        EventManager.current.ActivateEvent(eventId, 0);
     }
 }

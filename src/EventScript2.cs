@@ -14,7 +14,7 @@ public class EventScript2 : MonoBehaviour
     string firstPartText;
     string secondPartText = string.Empty;
 
-    int num;
+    int eventId;
 
     Vector3 oldPos;
     Vector2 oldSize;
@@ -49,8 +49,8 @@ public class EventScript2 : MonoBehaviour
                 break;
         }
 
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
-        firstPartText = LanguageManager.current.eventText[num, 0];
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
+        firstPartText = LanguageManager.current.eventText[eventId, 0];
         // Captured after the language shift so the ready state can restore this layout after the
         // countdown layout widens it.
         oldPos = _text.GetComponent<RectTransform>().localPosition;
@@ -62,7 +62,7 @@ public class EventScript2 : MonoBehaviour
     public void Push()
     {
         AudioManager.current.PlayButton();
-        EventManager.current.ActivateEvent(num, 0);
+        EventManager.current.ActivateEvent(eventId, 0);
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class EventScript2 : MonoBehaviour
     {
         if (CheckTimer.current.Check(GameManager.current.lastFreeGift, GlobalVariable.GetFreeGiftWaitTimer()))
         {
-            _text.text = LanguageManager.current.eventText[num, 2];
+            _text.text = LanguageManager.current.eventText[eventId, 2];
             _text.GetComponent<RectTransform>().localPosition = oldPos;
             _text.GetComponent<RectTransform>().sizeDelta = oldSize;
             _button.gameObject.SetActive(true);

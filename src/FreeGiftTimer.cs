@@ -14,7 +14,7 @@ public class FreeGiftTimer : MonoBehaviour
     string firstPartText;
     string secondPartText = string.Empty;
 
-    int num;
+    int eventId;
 
     Vector3 oldPos;
     Vector2 oldSize;
@@ -49,8 +49,8 @@ public class FreeGiftTimer : MonoBehaviour
                 break;
         }
 
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
-        firstPartText = LanguageManager.current.eventText[num, 0];
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
+        firstPartText = LanguageManager.current.eventText[eventId, 0];
         oldPos = _text.GetComponent<RectTransform>().localPosition;
         oldSize = _text.GetComponent<RectTransform>().sizeDelta;
 
@@ -60,14 +60,14 @@ public class FreeGiftTimer : MonoBehaviour
     public void Push()
     {
         AudioManager.current.PlayButton();
-        EventManager.current.ActivateEvent(num, 0);
+        EventManager.current.ActivateEvent(eventId, 0);
     }
 
     void CheckTimeToGo()
     {
         if (CheckTimer.current.Check(GameManager.current.lastFreeGift, GlobalVariable.GetFreeGiftWaitTimer()))
         {
-            _text.text = LanguageManager.current.eventText[num, 2];
+            _text.text = LanguageManager.current.eventText[eventId, 2];
             _text.GetComponent<RectTransform>().localPosition = oldPos;
             _text.GetComponent<RectTransform>().sizeDelta = oldSize;
         }

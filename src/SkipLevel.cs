@@ -13,7 +13,7 @@ public class SkipLevel : MonoBehaviour
 
     string firstPartText;
 
-    int num;
+    int eventId;
 
     void Start()
     {
@@ -46,8 +46,8 @@ public class SkipLevel : MonoBehaviour
         }
 
         // The object name must start with the event id digit; int.Parse throws otherwise.
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
-        firstPartText = LanguageManager.current.eventText[num, 0];
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
+        firstPartText = LanguageManager.current.eventText[eventId, 0];
 
         _text.text = firstPartText;
     }
@@ -55,6 +55,6 @@ public class SkipLevel : MonoBehaviour
     public void Push()
     {
         AudioManager.current.PlayButton();
-        EventManager.current.ActivateEvent(num, 0);
+        EventManager.current.ActivateEvent(eventId, 0);
     }
 }

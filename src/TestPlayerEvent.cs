@@ -6,7 +6,7 @@ public class TestPlayerEvent : MonoBehaviour
     public Button test_button;
     public Image charImage;
 
-    int num;
+    int eventId;
     int charForRent;
 
     /// <summary>
@@ -15,7 +15,7 @@ public class TestPlayerEvent : MonoBehaviour
     /// </summary>
     void Start()
     {
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
         Characters.current.CalculateRentAvalible();
         charForRent = Characters.current.GetCharacterForRent();
         charImage.sprite = Resources.Load<Sprite>(Characters.current.GetCharSkin(charForRent));
@@ -29,6 +29,6 @@ public class TestPlayerEvent : MonoBehaviour
         // through case 4 when the prefab is named with 4.
         Characters.current.RentCharacter(charForRent);
         AudioManager.current.PlayButton();
-        EventManager.current.ActivateEvent(num, 0);
+        EventManager.current.ActivateEvent(eventId, 0);
     }
 }

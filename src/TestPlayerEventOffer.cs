@@ -11,7 +11,7 @@ public class TestPlayerEventOffer : MonoBehaviour
     public Image charImage;
     public Text _text;
     public Text _cost;
-    int num;
+    int eventId;
     int charForRent;
 
     void Start()
@@ -61,7 +61,7 @@ public class TestPlayerEventOffer : MonoBehaviour
 
         // Unlike TestPlayerEvent, this does not call CalculateRentAvalible before reading the rent
         // character.
-        num = int.Parse(this.gameObject.name.Substring(0, 1));
+        eventId = int.Parse(this.gameObject.name.Substring(0, 1));
         charForRent = Characters.current.GetCharacterForRent();
         charImage.sprite = Resources.Load<Sprite>(Characters.current.GetCharSkin(charForRent));
     }
@@ -72,6 +72,6 @@ public class TestPlayerEventOffer : MonoBehaviour
 
         // charForRent is passed but ActivateEvent does not read it. With a name starting with 8
         // this opens shop page 5.
-        EventManager.current.ActivateEvent(num, charForRent);
+        EventManager.current.ActivateEvent(eventId, charForRent);
     }
 }
