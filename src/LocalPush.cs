@@ -162,13 +162,11 @@ public class LocalPush : MonoBehaviour
             // differs.
             var callbackId = String.Empty + "" + (DateTime.Now.Add(timeToNotify)) + " " + i;
 
-            var notificationId = id;
-
             var notificationParams = new NotificationParams
             {
                 Id = NotificationIdHandler.GetNotificationId(),
                 Delay = timeToNotify,
-                Title = notificationId,
+                Title = id,
                 Message = text,
                 Ticker = "Ticker",
                 Sound = true,
