@@ -67,10 +67,10 @@ public class UserManager : MonoBehaviour
     void Start()
     {
         if (anim == null) {
-            GameObject anim1 = GameObject.FindGameObjectWithTag("Ladder");
-            if (anim1 != null)
+            GameObject ladderObject = GameObject.FindGameObjectWithTag("Ladder");
+            if (ladderObject != null)
             {
-                anim = anim1.GetComponent<Animator>();
+                anim = ladderObject.GetComponent<Animator>();
             }
         }
 
@@ -767,10 +767,10 @@ public class UserManager : MonoBehaviour
 
         if (anim == null)
         {
-            GameObject anim1 = GameObject.FindGameObjectWithTag("Ladder");
-            if (anim1 != null)
+            GameObject ladderObject = GameObject.FindGameObjectWithTag("Ladder");
+            if (ladderObject != null)
             {
-                anim = anim1.GetComponent<Animator>();
+                anim = ladderObject.GetComponent<Animator>();
             }
         }
 
