@@ -76,8 +76,8 @@ public class DeltaDNAManager : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaClass cls = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient");
-		var _t = cls.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", jo);
-		var thumbAdvIDr = _t.Call<String>("getId"); 
+		var adInfo = cls.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", jo);
+		var thumbAdvIDr = adInfo.Call<String>("getId"); 
 		thumbAdvID = thumbAdvIDr.ToString();
 
 		GameEvent ev = new GameEvent("gameStarted")
