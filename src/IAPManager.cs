@@ -337,10 +337,10 @@ public class IAPManager : MonoBehaviour, IStoreListener
 		priceList.Clear();
 		foreach (Product item in controller.products.all) 
 				{
-					PriceList i = new PriceList();
-					i.id = item.definition.id;
-					i.price = item.metadata.localizedPriceString;
-					priceList.Add(i);
+					PriceList entry = new PriceList();
+					entry.id = item.definition.id;
+					entry.price = item.metadata.localizedPriceString;
+					priceList.Add(entry);
 				}
 		
 		if (priceList.Count>0)
