@@ -178,15 +178,15 @@ public class Storage : MonoBehaviour {
     /// <param name="fr">Fr.</param>
     private static void DebugItems(string fr)
     {
-        string text = string.Empty;
+        string message = string.Empty;
 
         for (int i = 0; i < TotalItems; i++)
         {
 
-            text += fr +": "+ items[i].id + " " + items[i].purchased + "\n";
+            message += fr +": "+ items[i].id + " " + items[i].purchased + "\n";
             
         }
-        Debug.Log(text);
+        Debug.Log(message);
     }
 
     /// <summary>
