@@ -90,9 +90,9 @@ public class WalkEnemy : MonoBehaviour {
 	{
 		speed = sp;
 
-		float endRad = enemy.eulerAngles.y;
-		float x = Mathf.Sin (Mathf.Deg2Rad * endRad);
-		float z = Mathf.Cos (Mathf.Deg2Rad * endRad);
+		float heading = enemy.eulerAngles.y;
+		float x = Mathf.Sin (Mathf.Deg2Rad * heading);
+		float z = Mathf.Cos (Mathf.Deg2Rad * heading);
 		// The heading comes from the y rotation at the time of the call. Example: y = 90 and sp =
 		// 3 give (3, 0, 0); y = 0 gives (0, 0, 3).
 		velocity = new Vector3 (x * sp,0, z * sp);
